@@ -1,9 +1,7 @@
 using UnityEngine;
 using SoldeFen;
-using Tapjoy;
 using System.Collections.Generic;
 using SA.GoogleDoc;
-using Stores;
 
 public class AppData
 {

@@ -70,7 +70,8 @@ public class GamePanel : BasePanel {
         if(AppData.Music == true)
             bgm.Play();
 
-        AppData.ItemCount = SA.GoogleDoc.API.GetValue<int>("Common", 3);
+        AppData.ItemCount = SA.GoogleDoc.API.GetValue<int>("Common", 3, 3);
+        UpdateData();
         if (AppData.SkillLevel[0] == 0)
             AppData.SkillLevel[0] = 1;
 
@@ -194,7 +195,7 @@ public class GamePanel : BasePanel {
             });
 
             //출석 체크
-            int date = TimeManager.GetDate(time);
+            int date = TimeManager.GetDate(time, true);
             if(AppData.BonusLastDate < date)
             {
                 AttendancePopup.Instance.Show();
@@ -203,6 +204,8 @@ public class GamePanel : BasePanel {
         TimeManager.Instance.AfterEverySync((time) =>
         {
             UIBonus.Instance.Show();
+            if (UserDataManager.EventTime != 0 && TimeManager.IsEvent && UIEventTimer.Instance.Show())
+                UserDataManager.EventTime = time;
         });
 
         Current = null;
@@ -705,7 +708,7 @@ public class GamePanel : BasePanel {
 
     public void UpdateData()
     {
-        TapThreshold = SA.GoogleDoc.API.GetValue<int>("Common", 6);
+        TapThreshold = SA.GoogleDoc.API.GetValue<int>("Common", 6, 3);
     }
 
     public void Restart()

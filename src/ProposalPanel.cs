@@ -157,7 +157,7 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
         IgaworksManager.FirstTimeExperience("Romance", "Go");
 
         // 바로 출발
-        HighLowPanel.Instance.Show();
+        TripPanel.Instance.Show();
 
 		AdsManager.Instance.ShowInterstitial(AdsManager.eInterstitialInterval.Count);
 

@@ -191,7 +191,7 @@ public class TripPanel : BasePanel
 		isBikini = false;
 		// A cleared girl (level 2) shows a toggle; otherwise the label shows the store price of
 		// her product.
-		txtBikini.text = girlClear == 2 ? "ON" : InAppPurchaseManager.Instance.GetProductPrice(string.Format("bikini{0:00}", UserDataManager.SelectedGirl));
+		txtBikini.text = girlClear == 2 ? "ON" : InAppPurchaseManager.Instance.GetProductPrice(string.Format("intothelove_bikini{0:00}", UserDataManager.SelectedGirl));
 		isAnimGift = false;
 
 		ShowCellPanel(true);

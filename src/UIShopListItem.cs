@@ -189,7 +189,7 @@ public class UIShopListItem : UIListItem
 		case eItem.BikiniAll:
 			InAppPurchaseManager.Instance.Buy("intothelove_bikini", delegate
 			{
-				ShopPanel.Instance.RefreshItem(7);
+				ShopPanel.Instance.RefreshItem(8);
 			});
 			break;
 		case eItem.Diamond199:
