@@ -38,7 +38,7 @@ public class CloudSaveManager : MonoBehaviour
 			if (PlayerPrefs.HasKey(key))
 				data[key] = PlayerPrefs.GetString(key);
 		}
-		string json = System.Text.Json.JsonSerializer.Serialize(data);
+		string json = Newtonsoft.Json.JsonConvert.SerializeObject(data);
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "cloud.json"), json);
 		Debug.Log("CloudSaveManager] " + json);
 	}

@@ -139,9 +139,10 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(string productId)
 			{
 				Product product = products.WithID(productId);
+				bool paid = approved.Remove(productId);
 				Player.Invoke(() =>
 				{
-					if (approved.Remove(productId))
+					if (paid)
 					{
 						product.transactionID = "stand-in-" + (++transactions);
 						listener.ProcessPurchase(new PurchaseEventArgs(product));

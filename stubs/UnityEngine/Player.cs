@@ -59,7 +59,12 @@ namespace UnityEngine
                         .Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
                     if (fields.Length == 0) continue;
                     foreach (var f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                    type.TypeInitializer?.Invoke(null, null);
+                    if (type.TypeInitializer == null) continue;
+                    var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, null, type.Module, true);
+                    var il = rerun.GetILGenerator();
+                    il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+                    il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                    rerun.Invoke(null, null);
                 }
             }
         }
