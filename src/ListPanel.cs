@@ -15,7 +15,8 @@ public abstract class ListPanel<T> : BasePanel where T : UIListItem
 	public abstract int NumberOfCells();
 
 	/// <summary>
-	/// Makes the missing cells up to count (existing ones are reused) and binds the first count.
+	/// Makes the missing cells up to count (existing ones are reused) and binds them through the
+	/// virtual Create(), so a panel's own refresh (SpecPanel's price and count) runs as well.
 	/// </summary>
 	public void Create(int count)
 	{
@@ -27,10 +28,7 @@ public abstract class ListPanel<T> : BasePanel where T : UIListItem
 			cell.gameObject.name = i.ToString();
 			cells.Add(cell);
 		}
-		for (int i = 0; i < count; i++)
-		{
-			cells[i].UpdateData(i);
-		}
+		Create();
 	}
 
 	public virtual void Create()
