@@ -96,7 +96,13 @@ public class ProgressTests : GameTest
 		Assert.StartsWith("70\n80\n", Text("Canvas/RebirthPopup/txtDateDays"));
 		Assert.EndsWith("\n4,000", Text("Canvas/RebirthPopup/txtDateDays"));
 
+		Assert.Equal(1f - 20f / 3930f, RebirthPopup.Instance.tableBonus.verticalNormalizedPosition, 4);
+		HeartPool.Instance.Spawn(5.0);
+		Assert.True(Active("HeartPool/UIHeart(Clone)"));
+
 		Click("Canvas/RebirthPopup/btnOK");
+		Assert.False(Active("HeartPool/UIHeart(Clone)"));
+		Assert.Equal("Mia", Text(HUD + "UIHP/objName/txtName"));
 		Assert.Equal(14, AppData.Gem);
 		Assert.Equal(1, AppData.Rebirth);
 		Assert.Equal(0, AppData.Level);
@@ -119,6 +125,7 @@ public class ProgressTests : GameTest
 		Click(HUD + "btnMenu/0");
 		Wait(1);
 		Assert.Equal("Lv.1 (Rebirth 1)", Text("Canvas/SkillPanel/content/0/txtLevel"));
+		Assert.Empty(Player.Errors);
 	}
 
 	[Fact]
@@ -221,7 +228,7 @@ public class ProgressTests : GameTest
 		// Too early: nothing drops.
 		Click(HUD + "UIBonusTimer");
 		Assert.True(Active(HUD + "UIBonusTimer"));
-		Assert.Null(Player.Find("HeartPool/UICoin(Clone)"));
+		Assert.False(Active("HeartPool/UICoin(Clone)"));
 
 		Wait(540);
 		Click(HUD + "UIBonusTimer");
@@ -229,6 +236,7 @@ public class ProgressTests : GameTest
 		Assert.True(AppData.GetTutorial(14));
 		Wait(4);
 		Assert.Equal(5 + 10 * 100, AppData.Coin);
+		Assert.Empty(Player.Errors);
 
 		// Paid once: closing the romance panel again starts nothing.
 		Click(HUD + "btnMenu/2");
