@@ -107,6 +107,8 @@ public class Game
 			refusal = "no such object: " + path;
 		else if (!go.activeInHierarchy)
 			refusal = "not active: " + path;
+		else if (OffScreen.Away(go.transform))
+			refusal = "off screen: " + path;
 		else
 			return go;
 		return null;
@@ -185,7 +187,7 @@ public class Game
 
 	static void Print(StringBuilder sb, Transform t, string path)
 	{
-		if (!t.gameObject.activeInHierarchy)
+		if (!t.gameObject.activeInHierarchy || OffScreen.Away(t))
 			return;
 		Text text = t.GetComponent<Text>();
 		if (text != null && !string.IsNullOrEmpty(text.text))

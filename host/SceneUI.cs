@@ -298,6 +298,7 @@ public static partial class Scene
 		Transform t = trip.transform;
 		trip.cellPanel = (RectTransform)Obj("cellPanel", t).transform;
 		trip.cellPanel.gameObject.AddComponent<CanvasGroup>();
+		trip.cellPanel.gameObject.AddComponent<OffScreen>();
 		trip.cellGroup = Obj("cellGroup", trip.cellPanel);
 		for (int i = 0; i < 25; i++)
 			El<UITripCell>(i.ToString(), trip.cellGroup.transform);
@@ -329,6 +330,13 @@ public static partial class Scene
 		trip.fadeOut = El<SpriteRenderer>("fadeOut", t, false);
 		trip.light = El<SpriteRenderer>("light", t, false);
 		Fill(trip, "imgGift", 3, "txtGift", 4);
+		// Each card's text sits on its card (2: the drawn reward's), so it shows only with it.
+		trip.txtGift[0].transform.SetParent(trip.imgGift[0].transform, false);
+		trip.txtGift[1].transform.SetParent(trip.imgGift[1].transform, false);
+		trip.txtGift[2].transform.SetParent(trip.reward.transform, false);
+		trip.txtGift[3].transform.SetParent(trip.imgGift[2].transform, false);
+		foreach (Text text in trip.txtGift)
+			text.name = "txtGift";
 	}
 
 	/// <summary>A popup with its "Box" child (BasePopup scales it) and its fields filled.</summary>
