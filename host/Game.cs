@@ -132,6 +132,13 @@ public class Game
 			refusal = "disabled: " + path;
 			return false;
 		}
+		// A tap is a press and a release, then the click (as Unity's pointer events come).
+		PointerEvents events = go.GetComponent<PointerEvents>();
+		if (events != null)
+		{
+			events.onDown.Invoke();
+			events.onUp.Invoke();
+		}
 		if (button != null)
 			button.onClick.Invoke();
 		else if (!(toggle.isOn && toggle.group != null))
