@@ -107,6 +107,8 @@ public class Game
 			refusal = "no such object: " + path;
 		else if (!go.activeInHierarchy)
 			refusal = "not active: " + path;
+		else if (OffScreen.Away(go.transform))
+			refusal = "off screen: " + path;
 		else
 			return go;
 		return null;
@@ -129,6 +131,13 @@ public class Game
 		{
 			refusal = "disabled: " + path;
 			return false;
+		}
+		// A tap is a press and a release, then the click (as Unity's pointer events come).
+		PointerEvents events = go.GetComponent<PointerEvents>();
+		if (events != null)
+		{
+			events.onDown.Invoke();
+			events.onUp.Invoke();
 		}
 		if (button != null)
 			button.onClick.Invoke();
@@ -185,7 +194,7 @@ public class Game
 
 	static void Print(StringBuilder sb, Transform t, string path)
 	{
-		if (!t.gameObject.activeInHierarchy)
+		if (!t.gameObject.activeInHierarchy || OffScreen.Away(t))
 			return;
 		Text text = t.GetComponent<Text>();
 		if (text != null && !string.IsNullOrEmpty(text.text))
