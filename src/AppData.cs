@@ -681,7 +681,13 @@ public class AppData
                 return 0;
             return ret;
         }
-        set { UserDataManager.SetDouble(KEY_DATE_POINT, value); }
+        set
+        {
+            // Love points earned also add to the lifetime total; spending leaves it unchanged.
+            if (value > DatePoint)
+                TotalDatePoint += value - DatePoint;
+            UserDataManager.SetDouble(KEY_DATE_POINT, value);
+        }
     }
 
     public static double TotalDatePoint
