@@ -112,7 +112,7 @@ public class Game
 		return null;
 	}
 
-	/// <summary>Presses the Button or Toggle at path when it is active and interactable, then runs one frame.</summary>
+	/// <summary>Presses the Button or Toggle at path when it is active and interactable (pointer down, up, click), then runs one frame.</summary>
 	public bool Click(string path)
 	{
 		GameObject go = Target(path);
@@ -129,6 +129,13 @@ public class Game
 		{
 			refusal = "disabled: " + path;
 			return false;
+		}
+		// As Unity's EventSystem: a click is a pointer down and up, then the click.
+		PointerEvents events = go.GetComponent<PointerEvents>();
+		if (events != null)
+		{
+			events.onDown.Invoke();
+			events.onUp.Invoke();
 		}
 		if (button != null)
 			button.onClick.Invoke();
