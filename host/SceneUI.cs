@@ -112,6 +112,8 @@ public static partial class Scene
 		hp.btnStageCount = Btn("btnStageCount", hp.transform, hp, "OnBtnBoss");
 		hp.txtStageCount = El<Text>("txtStageCount", hp.btnStageCount.transform);
 		Fill(hp);
+		// The girl's details belong with her name: UIHP.Name hides both for real girls and men.
+		hp.txtBossInfo.transform.SetParent(hp.objName.transform, false);
 
 		Make<UIDatePoint>("UIDatePoint", g);
 		UIMessage message = Obj("UIMessage", g).AddComponent<UIMessage>();
