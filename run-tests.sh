@@ -5,9 +5,12 @@ cd "$(dirname "$0")"
 out=$(mktemp)
 dotnet test tests/Tests.csproj --logger "console;verbosity=normal" 2>&1 | tee "$out"
 code=$?
-summary=$(grep -E "^(Passed|Failed)! +- +Failed: +[0-9]+, +Passed: +[0-9]+" "$out" | tail -1)
-failed=$(echo "$summary" | sed -E 's/.*Failed: +([0-9]+).*/\1/')
-passed=$(echo "$summary" | sed -E 's/.*Passed: +([0-9]+).*/\1/')
+# With the normal console logger the summary is "Total tests: N", "Passed: N", "Failed: N" lines.
+summary=$(grep -E "^ *Total tests: +[0-9]+" "$out" | tail -1)
+failed=$(grep -E "^ +Failed: +[0-9]+" "$out" | tail -1 | grep -oE "[0-9]+")
+passed=$(grep -E "^ +Passed: +[0-9]+" "$out" | tail -1 | grep -oE "[0-9]+")
+failed=${failed:-0}
+passed=${passed:-0}
 rm -f "$out"
 if [ -z "$summary" ]; then echo "0 passed, 1 failed"; exit 1; fi
 echo "$passed passed, $failed failed"

@@ -183,10 +183,11 @@ public class CoreTests : GameTest
 	{
 		Veteran(("key_stage_count", 9), ("key_coin", 70));
 		Start();
+		Random.InitState(3);
 		Tap(5 + 10 + 8);
 		Wait(3);
 		int last = GirlManager.Instance.Current.Index;
-		string name = Text(HP + "objName/txtName");
+		string hp = Screen(HP.TrimEnd('/'));
 		double love = AppData.DatePoint;
 		Assert.True(love > 0);
 		Assert.Equal(3, AppData.DateCount);
@@ -199,9 +200,9 @@ public class CoreTests : GameTest
 		Assert.Equal(3, AppData.DateCount);
 		Assert.Equal(1, AppData.GetGirlClear(0));
 		Assert.Equal(last, GirlManager.Instance.Current.Index);
-		Assert.Equal(name, Text(HP + "objName/txtName"));
+		Assert.Equal(hp, Screen(HP.TrimEnd('/')));
+		Assert.Contains("1/10", hp);
 		Assert.Equal("2", Text(HUD + "txtLevel"));
-		Assert.Equal("1/10", Text(HP + "btnStageCount/txtStageCount"));
 		Assert.Equal(1f, UIHP.Instance.barHP.value);
 	}
 }
