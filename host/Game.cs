@@ -114,7 +114,7 @@ public class Game
 		return null;
 	}
 
-	/// <summary>Presses the Button or Toggle at path when it is active and interactable, then runs one frame.</summary>
+	/// <summary>Presses the Button or Toggle at path when it is active and interactable (pointer down, up, click), then runs one frame.</summary>
 	public bool Click(string path)
 	{
 		GameObject go = Target(path);
