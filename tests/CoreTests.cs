@@ -72,6 +72,8 @@ public class CoreTests : GameTest
 		Tap(5);
 		Wait(2.6f);
 		Assert.Equal(2, AppData.DatePoint);
+		Assert.Equal(2, AppData.TotalDatePoint);
+		Assert.Equal("2/1.00K", Text("Canvas/QuestPanel/content/1/txtCount"));
 		Assert.Equal("2/10", Text(HP + "btnStageCount/txtStageCount"));
 		Assert.Empty(Player.Errors);
 	}
