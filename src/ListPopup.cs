@@ -32,18 +32,4 @@ public abstract class ListPopup<T> : BasePopup where T : UIListItem
 			cells[i].UpdateData(i);
 		}
 	}
-
-	public virtual void Create()
-	{
-		for (int i = 0; i < cells.Count; i++)
-		{
-			cells[i].UpdateData(i);
-		}
-	}
-
-	public void UpdateCell(int index)
-	{
-		if (index >= 0 && index < cells.Count)
-			cells[index].UpdateData(index);
-	}
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType)
 			{
 				return objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-					.Where(f => !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+					.Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
 					.Cast<MemberInfo>().ToList();
 			}
 

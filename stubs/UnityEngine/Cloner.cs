@@ -61,7 +61,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f, bool engineType)
         {
-            if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) return false;
+            if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             return engineType || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
         }

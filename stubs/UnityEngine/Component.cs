@@ -16,7 +16,6 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
@@ -133,8 +132,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -150,7 +147,5 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() { Player.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -104,7 +104,6 @@ namespace UnityEngine
     {
         float alpha = 1f;
         public void SetAlpha(float alpha) { this.alpha = alpha; }
-        public float GetAlpha() { return alpha; }
     }
 
     public class Renderer : Component { }

@@ -364,6 +364,5 @@ namespace UnityEngine
         public static float deltaTime { get { return Player.inFixedStep ? fixedDelta : Player.FrameTime; } }
         public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
         public static float realtimeSinceStartup { get { return Player.realtime; } }
-        public static int frameCount { get { return Player.frameCount; } }
     }
 }

@@ -8,9 +8,6 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
-
     [Serializable]
     public class PersistentCall
     {
@@ -48,27 +45,13 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { (listeners ??= new List<UnityAction>()).Add(call); }
-        public void RemoveListener(UnityAction call) { listeners?.Remove(call); }
-        public void Invoke()
-        {
-            InvokePersistent(null, false);
-            if (listeners != null) foreach (var l in listeners.ToArray()) Player.Guard(() => l());
-        }
+        public void Invoke() { InvokePersistent(null, false); }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        [NonSerialized] List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { (listeners ??= new List<UnityAction<T0>>()).Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners?.Remove(call); }
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(arg0, true);
-            if (listeners != null) foreach (var l in listeners.ToArray()) Player.Guard(() => l(arg0));
-        }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0, true); }
     }
 }
 
@@ -163,8 +146,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
-
         public void NotifyToggleOn(Toggle toggle)
         {
             foreach (var root in Player.roots.ToArray())
