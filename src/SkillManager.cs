@@ -47,6 +47,10 @@ public class SkillManager : MonoBehaviour
 		case 1:
 			EffectManager.Instance.Effect(EffectManager.eType.SkillGift);
 			break;
+		case 3:
+			// Tap damage rises while it runs; the HUD's TAP shows it.
+			GamePanel.Instance.UpdateInfo();
+			break;
 		case 4:
 			EffectManager.Instance.Effect(EffectManager.eType.SkillKiss);
 			break;
@@ -61,6 +65,8 @@ public class SkillManager : MonoBehaviour
 		activated[index] = false;
 		if (index == 1)
 			EffectManager.Instance.EffectEnd(EffectManager.eType.SkillGift);
+		else if (index == 3)
+			GamePanel.Instance.UpdateInfo();
 	}
 
 	void Update()

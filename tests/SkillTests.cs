@@ -167,6 +167,7 @@ public class SkillTests : GameTest
 		Click(HUD + "btnSkill/3");
 		Assert.All(EffectManager.Instance.particleSkillGift, p => Assert.True(p.emit));
 		Assert.True(SkillManager.Instance.IsActivated(2));
+		Assert.Equal("TAP : 7", Text(HUD + "txtTap"));
 		Tap(1);
 		Assert.Equal(hp - 6 * 140 - 7, girl.CurrentHP, 3);
 		Wait(0.5f);
@@ -180,6 +181,7 @@ public class SkillTests : GameTest
 		}
 		Assert.All(EffectManager.Instance.particleSkillGift, p => Assert.False(p.emit));
 		Assert.Equal("9:29", Text(HUD + "btnSkill/3/txtCooltime"));
+		Assert.Equal("TAP : 6", Text(HUD + "txtTap"));
 		Tap(1);
 		Assert.Equal(hp - 6 * 140 - 7 - 6, girl.CurrentHP, 3);
 		Click(HUD + "btnSkill/3");
