@@ -196,6 +196,10 @@ public class Game
 	{
 		if (!t.gameObject.activeInHierarchy || OffScreen.Away(t))
 			return;
+		// A group faded out to nothing (the message toast between messages) shows nothing.
+		CanvasGroup group = t.GetComponent<CanvasGroup>();
+		if (group != null && group.alpha <= 0f)
+			return;
 		Text text = t.GetComponent<Text>();
 		if (text != null && !string.IsNullOrEmpty(text.text))
 			sb.Append(path).Append(": ").Append(text.text.Replace("\r", "").Replace("\n", "\\n")).Append('\n');
