@@ -189,23 +189,16 @@ public class ShopTests : GameTest
 		Assert.Equal(110, AppData.Coin);
 		Assert.StartsWith("The next free coins are ready in", Text(Message));
 
+		// The game clock ticks on: once the interval has passed the video pays again.
+		Wait(UIShopListItem.INTERVAL_FREE_COIN);
+		Click("Canvas/FreeChargerPopup/btnVideo");
+		Wait(0.1f);
+		Assert.Equal(120, AppData.Coin);
+
 		// The stand-in answers "no content" at once: the spinner is off again.
 		Click("Canvas/FreeChargerPopup/btnOfferwall");
 		Assert.False(Active("Canvas/FreeChargerPopup/rtmLoading"));
-		Assert.Equal(110, AppData.Coin);
-	}
-
-	[Fact]
-	public void FreeCoinVideoComesBackAfterTheInterval()
-	{
-		Veteran(("key_coin", 100), ("key_free_coin_time", Now - UIShopListItem.INTERVAL_FREE_COIN - 5));
-		Start();
-		OpenShop();
-		Click(Row + "0/btnBuy");
-		Wait(0.5f);
-		Click("Canvas/FreeChargerPopup/btnVideo");
-		Wait(0.1f);
-		Assert.Equal(110, AppData.Coin);
+		Assert.Equal(120, AppData.Coin);
 	}
 
 	[Fact]
