@@ -16,6 +16,7 @@ public static partial class Scene
 	static OptionPanel optionPanel;
 	static HeartPanel heartPanel;
 	static SpyPanel spyPanel;
+	static ChatPanel chatPanel;
 	static AlbumPopup albumPopup;
 	static RealPopup realPopup;
 
@@ -180,6 +181,7 @@ public static partial class Scene
 		Btn("btnCamera", g, game, "OnBtnScreenshot", "share_message");
 		Btn("btnHeart", g, game, "Show", heartPanel);
 		Btn("btnSpy", g, game, "Show", spyPanel);
+		Btn("btnChat", g, game, "Show", chatPanel);
 		Btn("btnAlbum", g, albumPopup, "Show");
 		Btn("btnReal", g, realPopup, "Show");
 	}
@@ -265,7 +267,7 @@ public static partial class Scene
 		Btn("btnCollect", heart.transform, heart, "Collect");
 		Close(heart);
 
-		Close(Panel<ChatPanel>(c));
+		Close(chatPanel = Panel<ChatPanel>(c));
 		IntroPanel intro = Panel<IntroPanel>(c, "talks", 4);
 		for (int i = 0; i < intro.talks.Length; i++)
 			intro.talks[i].left = i % 2 == 0;

@@ -102,6 +102,8 @@ public class ServiceTests : GameTest
 		Assert.Contains("open URL: https://community.example/", Printed(() => Click("Canvas/NoticePopup/btnLink")));
 		Wait(0.5f);
 		Assert.False(Active("Canvas/NoticePopup"));
+		Click("Canvas/GamePanel/btnChat");
+		Assert.Contains("Canvas/ChatPanel/txtNotice: Welcome back!", Screen("Canvas/ChatPanel"));
 	}
 
 	[Fact]
