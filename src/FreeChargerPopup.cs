@@ -33,6 +33,12 @@ public class FreeChargerPopup : BasePopup
 		Refresh();
 	}
 
+	protected override void Update()
+	{
+		base.Update();
+		Refresh();
+	}
+
 	void Refresh()
 	{
 		txtVideo.text = Remain <= 0 ? string.Format("Coin +{0}", VIDEO_COIN) : TimeManager.ToString(Remain, TimeManager.TimeFormat.MS);

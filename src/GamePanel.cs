@@ -899,6 +899,7 @@ public class GamePanel : BasePanel {
         UIMessage.Instance.Show(message, 3.0f);
 
         AppData.notification = null;
+        CheckNotification();
     }
 
     public void OnBtnAuto()

@@ -179,11 +179,11 @@ public class GirlManager : MonoBehaviour
 			AppData.DateCount++;
 			AppData.AddGirlMeet(girlRandom[0].Index);
 		}
-		else
+		else if (IsBoss)
 		{
-			// This toggles rather than sets. While the flag is on, a success gives the normal
-			// reward and does not advance StageCount. A second failure clears the flag so the boss
-			// can show again.
+			// Only a boss failure toggles this, rather than sets it. While the flag is on, a success
+			// gives the normal reward and does not advance StageCount. A second failure clears the
+			// flag so the boss can show again.
 			IsBossFailed = !IsBossFailed;
 		}
 

@@ -163,7 +163,7 @@ public class TripPanel : BasePanel
 		txtGift[1].text = string.Format("LOVE POINT\n{0}", (DataManager.Girl.Bonus * rewardValue[1]).ToMetricPrefixString());
 		if (girlClear == 2)
 		{
-			txtGift[3].text = "Coin +10";
+			txtGift[3].text = "Coin +" + REWARD_COIN;
 			imgGift[2].overrideSprite = ResourceCache.Load<Sprite>("Atlas/AtlasUI", "icon_coin");
 		imgGift[2].rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, 100f);
 		imgGift[2].rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 106f);
@@ -756,7 +756,7 @@ public class TripPanel : BasePanel
 			imgReward.overrideSprite = girlClear == 2 ?
 				ResourceCache.Load<Sprite>("Atlas/AtlasUI", "icon_coin") :
 			   ResourceCache.Load<Sprite>("Atlas/AtlasUI", "trip_bikini");
-			txtGift[2].text = girlClear == 2 ? "Coin +10" : "FREE";
+			txtGift[2].text = girlClear == 2 ? "Coin +" + REWARD_COIN : "FREE";
 		}
 		imgReward.SetNativeSize();
 

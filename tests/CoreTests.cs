@@ -7,12 +7,6 @@ public class CoreTests : GameTest
 	const string HUD = "Canvas/GamePanel/";
 	const string HP = HUD + "UIHP/";
 
-	void Tap(int times)
-	{
-		for (int i = 0; i < times; i++)
-			Click(HUD + "btnTouch");
-	}
-
 	[Fact]
 	public void GameStartsWithAGirlAtFullHp()
 	{

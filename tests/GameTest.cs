@@ -22,16 +22,22 @@ public abstract class GameTest : IDisposable
 		get
 		{
 			if (server == null)
-			{
-				var probe = new TcpListener(IPAddress.Loopback, 0);
-				probe.Start();
-				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-				probe.Stop();
-				server = StandInServer.Start(port);
-			}
+				server = StandInServer.Start(FreePort());
 			return server;
 		}
 	}
+
+	/// <summary>A loopback port that nothing listens on.</summary>
+	protected static int FreePort()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
+	protected static string Loc(string key) { return GoogleDocsLocalization.Instance.Get(key); }
 
 	protected string SaveFile { get { return Path.Combine(dir, "save.json"); } }
 
@@ -39,6 +45,13 @@ public abstract class GameTest : IDisposable
 	protected void Veteran(params (string key, object value)[] values)
 	{
 		Save(new[] { ("key_tutorial", (object)4), ("key_tutorial_flag_3", true), ("key_tutorial_flag_24", true) }.Concat(values).ToArray());
+	}
+
+	/// <summary>A veteran who has already claimed today's attendance (so no board opens), plus values.</summary>
+	protected void Claimed(params (string key, object value)[] values)
+	{
+		Veteran(values);
+		Save(("key_bonus_last_date", 29991231));
 	}
 
 	/// <summary>Writes the save file the game reads at its start (every value stored as invariant text).</summary>
@@ -63,6 +76,12 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected void Click(string path) { Assert.True(game.Click(path), path); }
+	protected void Tap(int times)
+	{
+		for (int i = 0; i < times; i++)
+			Click("Canvas/GamePanel/btnTouch");
+	}
+
 	protected void Wait(float seconds) { game.Wait(seconds); }
 	protected string Screen(string path = null) { return game.Screen(path); }
 	protected string Text(string path) { return Player.Find(path).GetComponent<UnityEngine.UI.Text>().text; }

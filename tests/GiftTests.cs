@@ -10,8 +10,6 @@ public class GiftTests : GameTest
 	const string Row0 = Panel + "/content/0";
 	const string Buy0 = Row0 + "/btnUpgrade/0";
 
-	static string Loc(string key) { return GoogleDocsLocalization.Instance.Get(key); }
-
 	[Fact]
 	public void BuyingGiftZeroShowsRowOneAndTheGiftAttacks()
 	{
@@ -28,11 +26,11 @@ public class GiftTests : GameTest
 		Assert.Equal(1, AppData.ItemLevel[0]);
 		Assert.Equal(75, AppData.DatePoint, 3);
 		Assert.Equal("Lv.1", Text(Row0 + "/txtLevel"));
-		Assert.Equal("4 DPS", Text(Row0 + "/txtDamage"));
+		Assert.Equal("5 DPS", Text(Row0 + "/txtDamage"));
 		Assert.False(Active(Row0 + "/imgNew"));
 		Assert.True(Active(Panel + "/content/1"));
 		Assert.Equal("Lv.0", Text(Panel + "/content/1/txtLevel"));
-		Assert.Equal("GIFT : 4", Text("Canvas/GamePanel/txtGift"));
+		Assert.Equal("GIFT : 5", Text("Canvas/GamePanel/txtGift"));
 		Click(Panel + "/btnClose");
 		Wait(0.5f);
 
@@ -43,12 +41,12 @@ public class GiftTests : GameTest
 		Wait(3.5f);
 		Assert.True(GirlManager.Instance.Current.CurrentHP < hp || AppData.DateCount > 0);
 
-		// The conveyor brings gift 0 up within one round of the 30 items and fires it with a damage number "4".
+		// The conveyor brings gift 0 up within one round of the 30 items and fires it with a damage number "5".
 		bool shot = false;
 		for (int i = 0; i < 160 && !shot; i++)
 		{
 			Wait(0.25f);
-			shot = Player.Find("EffectManager").GetComponentsInChildren<EffectDamage>().Any(e => e.gameObject.activeInHierarchy && e.txtDamage.text == "4");
+			shot = Player.Find("EffectManager").GetComponentsInChildren<EffectDamage>().Any(e => e.gameObject.activeInHierarchy && e.txtDamage.text == "5");
 		}
 		Assert.True(shot, "conveyor fired no gift");
 	}

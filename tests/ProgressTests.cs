@@ -9,13 +9,6 @@ public class ProgressTests : GameTest
 	const string Quest = "Canvas/QuestPanel/content/";
 	const string Days = "Canvas/AttendancePopup/items/";
 
-	/// <summary>A veteran who has already claimed today's attendance (so no board opens), plus values.</summary>
-	void Claimed(params (string key, object value)[] values)
-	{
-		Veteran(values);
-		Save(("key_bonus_last_date", 29991231));
-	}
-
 	[Fact]
 	public void QuestReachesItsGoalAndPays()
 	{

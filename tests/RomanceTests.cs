@@ -10,8 +10,6 @@ public class RomanceTests : GameTest
 	const string Trip = "Canvas/TripPanel";
 	const string Message = "Canvas/GamePanel/UIMessage/txtMessage";
 
-	static string Loc(string key) { return GoogleDocsLocalization.Instance.Get(key); }
-
 	string Cell(int i) { return Trip + "/cellPanel/cellGroup/" + i; }
 
 	void OpenTrip()
@@ -167,6 +165,7 @@ public class RomanceTests : GameTest
 		Assert.False(Active(Romance + "/objTicket"));
 		Go();
 		Assert.Equal(0, AppData.Ticket);
+		Assert.Equal("Coin +" + TripPanel.REWARD_COIN, Text(Trip + "/imgGift/2/txtGift"));
 		Assert.Equal("ON", Text(Trip + "/btnBikini/txtBikini"));
 		Click(Trip + "/btnBikini");
 		Assert.Equal("OFF", Text(Trip + "/btnBikini/txtBikini"));

@@ -1,8 +1,6 @@
 // Issue 10: time sync, the server notice, push gifts, ranking, share, exit, options, intro, heart and spy panels, sound.
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Firebase.Messaging;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,25 +10,10 @@ public class ServiceTests : GameTest
 {
 	const string HUD = "Canvas/GamePanel/";
 
-	void Claimed(params (string key, object value)[] values)
-	{
-		Veteran(values);
-		Save(("key_bonus_last_date", 29991231));
-	}
-
-	static string ClosedPort()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		return "http://127.0.0.1:" + port + "/";
-	}
-
 	/// <summary>Starts with the time server and/or game server pointed at a closed port.</summary>
 	void StartOffline(bool timeServer, bool gameServer)
 	{
-		string closed = ClosedPort();
+		string closed = "http://127.0.0.1:" + FreePort() + "/";
 		game = Game.Start(new Settings { TimeServer = timeServer ? Server : closed, GameServer = gameServer ? Server : closed, SaveFile = SaveFile });
 	}
 
@@ -129,6 +112,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(55, AppData.Coin);
 		Assert.Equal(3, AppData.Ticket);
 		Assert.Equal("You got 50 coins and 3 tickets!", Text(HUD + "UIMessage/txtMessage"));
+		Assert.False(Active(HUD + "btnGift"));
 		Assert.Contains("noti", FirebaseMessaging.Topics);
 		Assert.Contains("notification in 22:00:00", Printed(() => game.Pause()));
 	}

@@ -189,8 +189,9 @@ public class ShopTests : GameTest
 		Assert.Equal(110, AppData.Coin);
 		Assert.StartsWith("The next free coins are ready in", Text(Message));
 
-		// The game clock ticks on: once the interval has passed the video pays again.
+		// The game clock ticks on, and the open popup with it: once the interval has passed the video pays again.
 		Wait(UIShopListItem.INTERVAL_FREE_COIN);
+		Assert.Equal("Coin +10", Text("Canvas/FreeChargerPopup/txtVideo"));
 		Click("Canvas/FreeChargerPopup/btnVideo");
 		Wait(0.1f);
 		Assert.Equal(120, AppData.Coin);

@@ -7,12 +7,6 @@ public class SkillTests : GameTest
 	const string HUD = "Canvas/GamePanel/";
 	const string ROW = "Canvas/SkillPanel/content/";
 
-	void Tap(int times)
-	{
-		for (int i = 0; i < times; i++)
-			Click(HUD + "btnTouch");
-	}
-
 	void Restart(params (string key, object value)[] values)
 	{
 		game.Quit();

@@ -151,6 +151,27 @@ public class SpecTests : GameTest
 	}
 
 	[Fact]
+	public void RealGirlSwitchedOffOnScreenLeavesTheStagesRunning()
+	{
+		Veteran(("key_new_real_level_03", 2), ("key_new_real_show_03", 1), ("key_last_girl", 21), ("key_stage_count", 3), ("key_skill_level_00", 40), ("key_auto_touch_time", -1));
+		Start();
+		Click("Canvas/GamePanel/btnReal");
+		Wait(0.5f);
+		Click("Canvas/RealPopup/items/3");
+		Wait(2);
+		Click("Canvas/RealGirlPanel/toggles/btnOff");
+		Wait(1);
+
+		// Her date ended without a boss on: won dates still move the stage on.
+		for (int i = 0; i < 40 && AppData.StageCount < 6; i++)
+		{
+			Tap(1);
+			Wait(0.3f);
+		}
+		Assert.Equal("6/10", Text("Canvas/GamePanel/UIHP/btnStageCount/txtStageCount"));
+	}
+
+	[Fact]
 	public void RealGirlLevelsFeedTapAndLovePointBonuses()
 	{
 		Veteran(("key_skill_level_00", 60));

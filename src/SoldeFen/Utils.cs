@@ -13,7 +13,7 @@ namespace SoldeFen
 		public static string ToMetricPrefixString(this double value)
 		{
 			if (!(value >= 1000))
-				return Math.Floor(value).ToString("0", CultureInfo.InvariantCulture);
+				return Math.Floor(value * (1 + 1e-6)).ToString("0", CultureInfo.InvariantCulture);
 
 			int group = (int)Math.Floor(Math.Log10(value) / 3);
 			double mantissa = value / Math.Pow(10, group * 3);
@@ -24,7 +24,7 @@ namespace SoldeFen
 			// "1000K".
 			int decimals = mantissa >= 100 ? 0 : mantissa >= 10 ? 1 : 2;
 			double scale = Math.Pow(10, decimals);
-			string text = (Math.Floor(mantissa * scale + 1e-6) / scale).ToString(decimals == 0 ? "0" : decimals == 1 ? "0.0" : "0.00", CultureInfo.InvariantCulture);
+			string text = (Math.Floor(mantissa * scale * (1 + 1e-6)) / scale).ToString(decimals == 0 ? "0" : decimals == 1 ? "0.0" : "0.00", CultureInfo.InvariantCulture);
 
 			if (group <= MetricNumber.Metric.Length)
 				return text + MetricNumber.Metric[group - 1];
