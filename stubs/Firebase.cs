@@ -1,4 +1,4 @@
-// Stands in for Firebase Cloud Messaging: a token once a handler subscribes, and the pending PUSH_MESSAGE delivered once.
+// Stands in for Firebase Cloud Messaging: a token once a handler subscribes, and the pending push message delivered once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,13 +18,12 @@ namespace Firebase.Messaging
 
 	public class TokenReceivedEventArgs : EventArgs
 	{
-		public string Token { get; internal set; }
 	}
 
 	public static class FirebaseMessaging
 	{
-		// "key=value;key=value", delivered once to the first MessageReceived handler.
-		public static string Pending = Environment.GetEnvironmentVariable("PUSH_MESSAGE");
+		// "key=value;key=value" (the host's push setting), delivered once to the first MessageReceived handler.
+		public static string Pending;
 		public static List<string> Topics = new List<string>();
 
 		static EventHandler<TokenReceivedEventArgs> tokenReceived;
@@ -35,7 +34,7 @@ namespace Firebase.Messaging
 			add
 			{
 				tokenReceived += value;
-				Player.Invoke(() => { if (tokenReceived != null) tokenReceived(null, new TokenReceivedEventArgs { Token = "stand-in-token" }); });
+				Player.Invoke(() => { if (tokenReceived != null) tokenReceived(null, new TokenReceivedEventArgs()); });
 			}
 			remove { tokenReceived -= value; }
 		}

@@ -5,12 +5,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
@@ -23,7 +18,6 @@ namespace UnityEngine
 	{
 		class LocalUser : ILocalUser
 		{
-			public string userName { get { return "Player"; } }
 			public bool authenticated { get; private set; }
 
 			public void Authenticate(Action<bool> callback)

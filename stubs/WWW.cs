@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
 		byte[] body = new byte[0];
-		string err;
 		volatile bool done;
 
 		public WWW(string url)
@@ -26,19 +25,16 @@ namespace UnityEngine
 				{
 					byte[] b = await res.Content.ReadAsByteArrayAsync();
 					if (res.IsSuccessStatusCode) body = b;
-					else err = (int)res.StatusCode + " " + res.ReasonPhrase;
 				}
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				err = e.Message;
+				// A failed request is done with an empty body.
 			}
 			done = true;
 		}
 
 		public bool isDone { get { return done; } }
-		public string error { get { return err; } }
-		public byte[] bytes { get { return body; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(body); } }
 
 		// A PNG gives a texture of its IHDR size, anything else an 8x8 one.

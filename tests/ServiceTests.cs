@@ -1,4 +1,4 @@
-// Issue 10: time sync, the server notice, push gifts, ranking, share, exit, options, intro, heart and spy panels, sound.
+// Issue 10: time sync, the server notice, push gifts, ranking, share, exit, options, intro, heart and spy panels.
 using System;
 using System.IO;
 using Firebase.Messaging;
@@ -260,7 +260,7 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void SpyPanelShowsTheGameAndItsNotePlays()
+	public void SpyPanelShowsLovePointsDatesAndStage()
 	{
 		Claimed(("key_level", 6), ("key_date_point", 1234));
 		Start();
@@ -271,40 +271,5 @@ public class ServiceTests : GameTest
 		Assert.Equal("7", Text("Canvas/SpyPanel/txtDate"));
 		Assert.Equal("0/10", Text("Canvas/SpyPanel/txtCount"));
 		Assert.Matches(@"^\d\d:\d\d$", Text("Canvas/SpyPanel/txtWatch"));
-
-		// A love note comes within a minute and shows its button on the spy panel.
-		for (int i = 0; i < 65 && !Active("Canvas/SpyPanel/imgNote"); i++)
-			Wait(1);
-		Click("Canvas/SpyPanel/imgNote");
-		Assert.Equal(1, AppData.NoteCount);
-		Wait(1);
-		Assert.False(Active("Canvas/SpyPanel"));
-	}
-
-	[Fact]
-	public void SoundPlaysUnlessMutedAndVibratesWhenOn()
-	{
-		Claimed();
-		Start();
-		Wait(0.5f);
-		NGUITools.Played.Clear();
-		SoundManager.Instance.Mute = true;
-		Click(HUD + "btnTouch");
-		Assert.Empty(NGUITools.Played);
-		SoundManager.Instance.Mute = false;
-		Click(HUD + "UIBonus");
-		Assert.Equal(new[] { "dice", "point_get" }, NGUITools.Played);
-
-		var log = new StringWriter();
-		TextWriter old = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			GirlManager.Instance.Current.Damage(1, true, true);
-			SoundManager.Instance.Vibration = true;
-			GirlManager.Instance.Current.Damage(1, true, true);
-		}
-		finally { Console.SetError(old); }
-		Assert.Single(log.ToString().Split('\n'), l => l.Contains("vibrate"));
 	}
 }

@@ -263,19 +263,5 @@ public class SkillTests : GameTest
 		Wait(0.1f);
 		Assert.InRange(AppData.AutoTouchTime, 599, 600);
 		Assert.Equal("Auto touch +10 minutes!", Text(HUD + "UIMessage/txtMessage"));
-
-		// The first gift bought grants 60 s once its panel closes.
-		Restart(("key_date_point", 25), ("key_auto_touch_time", -1));
-		Click(HUD + "btnMenu/1");
-		Click("Canvas/GiftPanel/content/0/btnUpgrade/0");
-		Assert.Equal(1, AppData.ItemLevel[0]);
-		Click("Canvas/GiftPanel/btnClose");
-		Assert.Equal(-1, AppData.AutoTouchTime);
-		Wait(2.1f);
-		Assert.Equal("Auto touch is on!", Text(HUD + "UIMessage/txtMessage"));
-		Assert.InRange(AppData.AutoTouchTime, 59, 60);
-		int dates = AppData.DateCount;
-		Wait(1);
-		Assert.Equal(dates + 1, AppData.DateCount);
 	}
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTm;
         internal readonly List<Transform> children = new List<Transform>();
@@ -90,8 +90,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     public class RectTransform : Transform

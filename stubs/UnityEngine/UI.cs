@@ -156,9 +156,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue = 0f, maxValue = 1f;
         [SerializeField] float m_Value;
-        public virtual float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, minValue, maxValue); } }
+        public virtual float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 
     public class ScrollRect : UIBehaviour
