@@ -1,4 +1,4 @@
-// Stands in for Firebase Cloud Messaging: a token once a handler subscribes, and the pending push message delivered once.
+// Stands in for Firebase Cloud Messaging: TokenReceived once a handler subscribes, and the pending push message delivered once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

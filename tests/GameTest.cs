@@ -76,16 +76,16 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected void Click(string path) { Assert.True(game.Click(path), path); }
+	protected void Wait(float seconds) { game.Wait(seconds); }
+	protected string Screen(string path = null) { return game.Screen(path); }
+	protected string Text(string path) { return Player.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+	protected bool Active(string path) { var go = Player.Find(path); return go != null && go.activeInHierarchy; }
+
 	protected void Tap(int times)
 	{
 		for (int i = 0; i < times; i++)
 			Click("Canvas/GamePanel/btnTouch");
 	}
-
-	protected void Wait(float seconds) { game.Wait(seconds); }
-	protected string Screen(string path = null) { return game.Screen(path); }
-	protected string Text(string path) { return Player.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
-	protected bool Active(string path) { var go = Player.Find(path); return go != null && go.activeInHierarchy; }
 
 	public void Dispose()
 	{
