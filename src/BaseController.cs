@@ -26,7 +26,7 @@ public class BaseController {
             HTTP.Request request = new HTTP.Request("POST", AppData.ServerURL(server, url), System.Text.Encoding.UTF8.GetBytes(json));
             request.Send(callback);
         }else {
-            HTTP.Request request = new HTTP.Request("POST", AppData.ServerURL(url));
+            HTTP.Request request = new HTTP.Request("POST", AppData.ServerURL(server, url));
             request.Send(callback);
         }
 

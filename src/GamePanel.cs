@@ -55,6 +55,7 @@ public class GamePanel : BasePanel {
     double[] tutorialPrice = new double[2];
     int tutorial = 0;
     int noteIndex = 0;
+    Vector3 posBonus;
 
     protected override void Awake()
     {
@@ -685,12 +686,15 @@ public class GamePanel : BasePanel {
     IEnumerator AnimBonus(double bonus)
     {
         txtBonusPoint.text = bonus.ToMetricPrefixString();
+        // A bonus that starts while another flies keeps the home position the first one took.
+        if (!txtBonusPoint.gameObject.activeSelf)
+            posBonus = txtBonusPoint.transform.position;
         txtBonusPoint.gameObject.SetActive(true);
         SoundManager.Instance.Play("point_get");
         float time = 0;
         float duration = 2f;
 
-        Vector3 pos = txtBonusPoint.transform.position;
+        Vector3 pos = posBonus;
         Vector3 dest = UIDatePoint.Instance.transform.position;
         txtBonusPoint.CrossFadeAlpha(0.5f, duration, true);
         while (time < duration)

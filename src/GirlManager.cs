@@ -284,7 +284,7 @@ public class GirlManager : MonoBehaviour
 	{
 		RealGirlData realGirl = GetRealGirl(index);
 		float effect = realGirl != null ? realGirl.EffectX * 0.01f : 0;
-		// For index 0 only, EffectX of real girl 20 + n is added for each n in 0..11 where
+		// For index 0 only, EffectX percent of real girl 20 + n is added for each n in 0..11 where
 		// SpecLevel[20 + n] is 1.
 		if (index == 0)
 		{
@@ -292,7 +292,7 @@ public class GirlManager : MonoBehaviour
 			{
 				if (AppData.SpecLevel[20 + loop] == 1)
 				{
-					effect += GetRealGirl(20 + loop).EffectX;
+					effect += GetRealGirl(20 + loop).EffectX * 0.01f;
 				}
 			}
 		}

@@ -112,8 +112,8 @@ public class RebirthPanel : BasePanel
     }
 
     /// <summary>
-    /// Unlike the version in RealGirlPanel, this scales from the current local scale and restores
-    /// it at the end, so a tween cut off halfway leaves a scaled object as the next base.
+    /// Like the version in RealGirlPanel, this scales around a base of one and restores it at the
+    /// end, so a tween that overlaps another leaves no scaled object behind.
     /// </summary>
     IEnumerator AnimScaleFade(Graphic img, bool fade, float delay = 0)
     {
@@ -124,7 +124,7 @@ public class RebirthPanel : BasePanel
 
         Transform tm = img.transform;
 
-        Vector3 scale = tm.localScale;
+        Vector3 scale = Vector3.one;
         tm.localScale = scale * (fade ? START_SIZE : 1.0f);
 
         yield return new WaitForSeconds(delay);
@@ -157,7 +157,7 @@ public class RebirthPanel : BasePanel
 
         Transform tm = img.transform;
 
-        Vector3 scale = tm.localScale;
+        Vector3 scale = Vector3.one;
         tm.localScale = scale * (fade ? START_SIZE : 1.0f);
 
         yield return new WaitForSeconds(delay);

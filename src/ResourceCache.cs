@@ -92,7 +92,9 @@ public static class ResourceCache
 
 		// The sprite covers the whole texture with its pivot at the center.
 		Sprite sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.one * 0.5f);
-		resourceCache[url] = sprite;
+		// A failed download is not cached, so a later call tries again.
+		if (string.IsNullOrEmpty(www.error))
+			resourceCache[url] = sprite;
 		www.Dispose();
 		www = null;
 

@@ -7,9 +7,11 @@ public class RootUtil : MonoBehaviour
 	public static bool IsDeviceRooted()
 	{
 		// This goes through the Android Java bridge, so it targets the Android player.
-		AndroidJavaClass cls = new AndroidJavaClass(CLASS_NAME);
-		if(cls != null)
-			return cls.CallStatic<bool>("isDeviceRooted");
+		using (AndroidJavaClass cls = new AndroidJavaClass(CLASS_NAME))
+		{
+			if(cls != null)
+				return cls.CallStatic<bool>("isDeviceRooted");
+		}
 		return false;
 	}
 }

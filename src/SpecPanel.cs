@@ -59,7 +59,7 @@ public class SpecPanel : ListPanel<UISpecListItem>
 		base.Awake ();
 		Instance = this;
 		UserDataManager.AddValueChangedHandler ("key_gem", (value) => {
-			txtGem.text = value.ToString ();
+			txtGem.text = AppData.Gem.ToString ("N0");
 		});
 		txtGem.text = AppData.Gem.ToString ("N0");
 	}

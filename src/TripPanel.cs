@@ -361,7 +361,7 @@ public class TripPanel : BasePanel
 			imgGiftBox[i].gameObject.SetActive(true);
 		}
 
-		int index = Random.Range(0, 2);
+		int index = Random.Range(0, 3);
 		int offset = Random.Range(1, 3);
 
 		var pos = imgGift[0].transform.localPosition;

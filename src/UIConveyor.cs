@@ -26,8 +26,7 @@ public class UIConveyor : MonoBehaviour
 	void Awake()
 	{
 		items = GetComponentsInChildren<UIConveyorItem>();
-        // Computed before Start moves disappearStart/End, so it keeps the inspector difference,
-        // not the 50 set later.
+        // Start moves disappearStart/End and computes it again for the 50-unit band.
         disappearLength = disappearEnd - disappearStart;
         UIConveyorItem.Count = items.Length;
 		for(int i=0;i<items.Length;++i)
@@ -44,6 +43,7 @@ public class UIConveyor : MonoBehaviour
         // Fade band is set relative to the gift image: items fade from 150 to 100 units below it.
         disappearStart = imgGift.transform.localPosition.y - 150;
         disappearEnd = imgGift.transform.localPosition.y - 100;
+        disappearLength = disappearEnd - disappearStart;
     }
 	
 	void Update()

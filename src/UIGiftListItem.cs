@@ -67,6 +67,8 @@ public class UIGiftListItem : UIListItem
         CheckNew(AppData.DatePoint);
     }
 
+    int MaxLevel { get { return Index == 29 ? 6000 : 7000; } }
+
     public bool IsMaxLevel()
     {
         // Item 29 caps at level 6000; every other item caps at 7000.
@@ -98,9 +100,9 @@ public class UIGiftListItem : UIListItem
 
         double p = 0;
         int l = level;
-        // price10 sums the next ten level prices starting at the current level; e.g. at level 5 it
-        // adds the prices for levels 5 through 14.
-        for (int i = 0; i < 10; i++)
+        // price10 sums the next ten level prices starting at the current level, up to the cap; e.g.
+        // at level 5 it adds the prices for levels 5 through 14.
+        for (int i = 0; i < 10 && l + i < MaxLevel; i++)
             p += DataManager.Item.GetPrice(Index, l + i);
         price10 = p;
         txtPrice[1].text = SoldeFen.Utils.ToMetricPrefixString(p);
@@ -108,7 +110,7 @@ public class UIGiftListItem : UIListItem
 
         // Keeps adding to the ten-level sum, so price100 covers levels l to l+99 without summing
         // the first ten twice.
-        for (int i = 10; i < 100; i++)
+        for (int i = 10; i < 100 && l + i < MaxLevel; i++)
             p += DataManager.Item.GetPrice(Index, l + i);
         price100 = p;
         txtPrice[2].text = SoldeFen.Utils.ToMetricPrefixString(p);
@@ -203,8 +205,8 @@ public class UIGiftListItem : UIListItem
     }
 
     /// <summary>
-    /// level is the number of levels bought, 10 or 100; any other value is charged the
-    /// hundred-level price.
+    /// level is the number of levels bought, 10 or 100, fewer where the cap is nearer; any other
+    /// value is charged the hundred-level price.
     /// </summary>
     public void Upgrade(int level)
     {
@@ -215,6 +217,7 @@ public class UIGiftListItem : UIListItem
         double price = level == 10 ? price10 : price100;
         if (price > AppData.DatePoint)
             return;
+        level = Mathf.Min(level, MaxLevel - AppData.ItemLevel[Index]);
 
         SoundManager.Instance.Play("upgrade");
 

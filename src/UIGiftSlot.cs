@@ -31,7 +31,7 @@ public class UIGiftSlot : MonoBehaviour
             rtm.SetParent(this.rtm);
             rtm.localScale = Vector3.one;
 
-            rtm.anchoredPosition = new Vector2(isLeft ? -5 : 65, k % 2 == 0 ? 0 : 150);
+            rtm.anchoredPosition = new Vector2(isLeft ? -5 - k / 2 * Gap.x : 65 + k / 2 * Gap.x, (k % 2 == 0 ? 0 : 150) + k / 2 * Gap.y);
 
             gift[k] = rtm.GetComponent<UIGift>();
             gift[k].Refresh(i);

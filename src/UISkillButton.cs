@@ -149,10 +149,10 @@ public class UISkillButton : MonoBehaviour
 	{
 		if (!(curCooltime < Cooltime))
 		{
-			curCooltime = 0f;
 			Debug.Log(curCooltime);
 			if (Skill())
 			{
+				curCooltime = 0f;
 				AppData.SkillTime[index] = TimeManager.CurrentTime;
 				AppData.AddSkillCount(index);
 				duration = Duration;

@@ -25,16 +25,19 @@ namespace UnityEngine
 				{
 					byte[] b = await res.Content.ReadAsByteArrayAsync();
 					if (res.IsSuccessStatusCode) body = b;
+					else error = ((int)res.StatusCode).ToString();
 				}
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
 				// A failed request is done with an empty body.
+				error = e.Message;
 			}
 			done = true;
 		}
 
 		public bool isDone { get { return done; } }
+		public string error { get; private set; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(body); } }
 
 		// A PNG gives a texture of its IHDR size, anything else an 8x8 one.

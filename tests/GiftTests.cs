@@ -37,6 +37,9 @@ public class GiftTests : GameTest
 		// The owned gift's slot flies at the girl on its own: no taps, yet she loses HP.
 		var slots = Player.Find("Canvas/GamePanel/giftSlotLeft").GetComponentsInChildren<UIGift>();
 		Assert.Contains(slots, g => g.Index == 0);
+		// Each of a side's fifteen slots has a place of its own.
+		var all = Player.Find("Canvas/GamePanel/giftSlotLeft").GetComponentsInChildren<UIGift>(true);
+		Assert.Equal(15, all.Select(g => ((RectTransform)g.transform).anchoredPosition).Distinct().Count());
 		double hp = GirlManager.Instance.Current.CurrentHP;
 		Wait(3.5f);
 		Assert.True(GirlManager.Instance.Current.CurrentHP < hp || AppData.DateCount > 0);
@@ -89,6 +92,19 @@ public class GiftTests : GameTest
 		Assert.False(Active(Row0 + "/btnUpgrade/1"));
 		Click(Buy0);
 		Assert.Equal(111, AppData.ItemLevel[0]);
+
+		// Five levels below the cap, x100 buys and charges those five only.
+		game.Quit();
+		Save(("key_item_level_00", 6995), ("key_date_point", 1e230));
+		Start();
+		Click("Canvas/GamePanel/btnMenu/1");
+		game.Down(Buy0);
+		Wait(0.6f);
+		game.Up(Buy0);
+		double five = Enumerable.Range(6995, 5).Sum(l => 50 * Math.Pow(1.075, l));
+		Click(Row0 + "/btnUpgrade/2");
+		Assert.Equal(7000, AppData.ItemLevel[0]);
+		Assert.Equal(1e230 - five, AppData.DatePoint, five * 1e-2);
 	}
 
 	[Fact]

@@ -107,7 +107,9 @@ public class ProgressTests : GameTest
 		Assert.All(GamePanel.Instance.btnSkill, b => Assert.False(b.activeSelf));
 		Assert.Equal("1", Text(HUD + "txtLevel"));
 
-		Wait(3);
+		// Go as soon as it shows, while the description lines still fade in: they end at their own size.
+		while (!Active("Canvas/RebirthPanel/btnGo"))
+			Wait(0.05f);
 		Assert.Equal(1, AppData.Ticket);
 		Assert.NotEqual(0, AppData.ManName);
 		Assert.Equal(GoogleDocsLocalization.Instance.Get("man_name_" + AppData.ManName.ToString("00")), Text("Canvas/RebirthPanel/txtDesc/0"));
@@ -115,6 +117,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(GoogleDocsLocalization.Instance.Get("rebirth_success"), Text(HUD + "UIMessage/txtMessage"));
 
 		Wait(1);
+		Assert.All(RebirthPanel.Instance.txtDesc, t => Assert.Equal(1f, t.transform.localScale.x, 4));
 		Click(HUD + "btnMenu/0");
 		Wait(1);
 		Assert.Equal("Lv.1 (Rebirth 1)", Text("Canvas/SkillPanel/content/0/txtLevel"));

@@ -166,6 +166,10 @@ public class SkillTests : GameTest
 		Assert.Equal(hp - 6 * 140 - 7, girl.CurrentHP, 3);
 		Wait(0.5f);
 		Assert.Equal("0:29", Text(HUD + "btnSkill/3/txtCooltime"));
+		// Ready again by a reset while it still runs: a press uses nothing and keeps it ready.
+		SkillManager.btnSkill[2].ResetCooltime();
+		Wait(0.1f);
+		Click(HUD + "btnSkill/2");
 
 		Wait(29.6f);
 		for (int i = 1; i < 4; i++)
@@ -175,6 +179,7 @@ public class SkillTests : GameTest
 		}
 		Assert.All(EffectManager.Instance.particleSkillGift, p => Assert.False(p.emit));
 		Assert.Equal("9:29", Text(HUD + "btnSkill/3/txtCooltime"));
+		Assert.Equal("", Text(HUD + "btnSkill/2/txtCooltime"));
 		Assert.Equal("TAP : 6", Text(HUD + "txtTap"));
 		Tap(1);
 		Assert.Equal(hp - 6 * 140 - 7 - 6, girl.CurrentHP, 3);

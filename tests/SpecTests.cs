@@ -180,16 +180,18 @@ public class SpecTests : GameTest
 		Wait(0.5f);
 		double tap = Metric(Text("Canvas/GamePanel/txtTap"));
 		string desc = Text("Canvas/ShopPanel/tmItem/5/txtDesc");
+		double reward = DataManager.Girl.Reward;
 		game.Quit();
 
-		// Tab 0 levels raise tap damage, tab 3 levels love points: +100% each.
-		Save(("key_new_real_level_00", 60), ("key_new_real_level_07", 40), ("key_new_real_level_24", 100));
+		// Tab 0 levels raise tap damage, tab 3 levels love points: +100% each; spec 20 date love points +10%, damage +20%.
+		Save(("key_new_real_level_00", 60), ("key_new_real_level_07", 40), ("key_new_real_level_24", 100), ("key_real_level_20", 1));
 		Start();
 		Click("Canvas/GamePanel/btnMenu/3");
 		Wait(0.5f);
-		Assert.Equal(tap * 2, Metric(Text("Canvas/GamePanel/txtTap")), tap * 0.02);
+		Assert.Equal(tap * 2 * 1.2, Metric(Text("Canvas/GamePanel/txtTap")), tap * 0.02);
 		double points = SoldeFen.Utils.ToMetricPrefixNumber(desc.Split(' ')[1]);
 		double doubled = SoldeFen.Utils.ToMetricPrefixNumber(Text("Canvas/ShopPanel/tmItem/5/txtDesc").Split(' ')[1]);
 		Assert.Equal(points * 2, doubled, points * 0.02);
+		Assert.Equal(reward * 2 * 1.1, DataManager.Girl.Reward, reward * 0.02);
 	}
 }

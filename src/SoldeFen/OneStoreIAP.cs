@@ -110,7 +110,7 @@ namespace SoldeFen {
             this.RequestPurchaseHistory();
         }
 
-        private void Destroy() {
+        private void OnDestroy() {
             if( this.unityPlayerClass != null ) {
                 this.unityPlayerClass.Dispose();
             }
