@@ -1,4 +1,4 @@
-// Issue 5: the gift panel, bulk upgrades, gifts that attack and the first-purchase tutorial.
+// The gift panel, bulk upgrades, gifts that attack and the first-purchase tutorial.
 using System;
 using System.Linq;
 using UnityEngine;

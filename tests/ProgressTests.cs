@@ -1,4 +1,4 @@
-// Issue 9: quests, rebirth, daily attendance, the first-play bonus timer and the dice bonus, as a player runs them.
+// Quests, rebirth, daily attendance, the first-play bonus timer and the dice bonus, as a player runs them.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 6: romance (ProposalPanel), the trip (TripPanel) and the album.
+// Romance (ProposalPanel), the trip (TripPanel) and the album.
 using System.Linq;
 using SoldeFen;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 10: time sync, the server notice, push gifts, ranking, share, exit, options, intro, heart and spy panels.
+// Time sync, the server notice, push gifts, ranking, share, exit, options, intro, heart and spy panels.
 using System;
 using System.IO;
 using Firebase.Messaging;

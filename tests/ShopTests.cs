@@ -1,4 +1,4 @@
-// Shop rows, purchases through the billing stand-in, OneStore, free coins and events (issue 7).
+// Shop rows, purchases through the billing stand-in, OneStore, free coins and events.
 using System;
 using System.Linq;
 using UnityEngine;

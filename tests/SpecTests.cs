@@ -1,4 +1,4 @@
-// Specs (spec panel, spec popup, their effects, cloud save) and real girls (issue 8).
+// Specs (spec panel, spec popup, their effects, cloud save) and real girls.
 using System.IO;
 using UnityEngine;
 using Xunit;
