@@ -92,7 +92,7 @@ public class UIBonusTimer : MonoBehaviour
             objHand.SetActive(false);
 			for(int i=0;i<10;++i)
 				HeartPool.Instance.Spawn(typeof(UICoin));
-            AppData.SetTutorial(14, true);
+            AppData.SetTutorial(AppData.TUTORIAL_FIRST_TIME_BONUS, true);
             UIMessage.Instance.ShowLocalizedText("time_bonus_after_message", 3);
             UINotice.Instance.Show(string.Empty);
             GamePanel.Instance.hands[7].SetActive(true);

@@ -43,7 +43,7 @@ public class UIConveyorItem : MonoBehaviour
 		onGift = callback;
 
 		// Left items take even slots and right items odd ones, interleaving two columns.
-		Refresh((int)position == 0 ? index * 2 : index * 2 + 1);
+		Refresh(position == ePosition.Left ? index * 2 : index * 2 + 1);
 	}
 	
 	private void Refresh(int index)

@@ -24,7 +24,7 @@ public class UIHP : MonoBehaviour
     /// <summary>
     /// A base time of 30 s is extended by EffectX percent; e.g. an EffectX of 20 gives 36 s.
     /// </summary>
-    public float BossTime { get { return BOSS_TIME_LIMIT * (1 + GirlManager.Instance.GetRealGirl(15).EffectX * 0.01f); } }
+    public float BossTime { get { return BOSS_TIME_LIMIT * (1 + GirlManager.Instance.GetRealGirl(AppData.Real.BossTime).EffectX * 0.01f); } }
 
     private float time;
 
@@ -80,12 +80,12 @@ public class UIHP : MonoBehaviour
                 OnBtnBoss();
                 UIMessage.Instance.ShowLocalizedText("boss_failed");
 
-                // The hand hint appears only on the first boss failure, since tutorial flag 2 is
+                // The hand hint appears only on the first boss failure, since TUTORIAL_BOSS_FAILED is
                 // set right after.
-                if (!AppData.GetTutorial(2))
+                if (!AppData.GetTutorial(AppData.TUTORIAL_BOSS_FAILED))
                 {
                     hand.SetActive(true);
-                    AppData.SetTutorial(2, true);
+                    AppData.SetTutorial(AppData.TUTORIAL_BOSS_FAILED, true);
                 }
             }
         }
@@ -95,7 +95,7 @@ public class UIHP : MonoBehaviour
     {
         // Indices below 18 use the sheet-driven girls; the next RealGirlData.Count use real girls;
         // anything beyond uses the male name.
-        if (index < 18)
+        if (index < AppData.OriginalGirlCount)
         {
             txtName.text = GoogleDocsLocalization.Instance.Get(string.Format("girl_{0:00}", index));
             txtBossInfo.text = string.Format(GoogleDocsLocalization.Instance.Get("boss_info"),
@@ -104,16 +104,16 @@ public class UIHP : MonoBehaviour
                 GoogleDocsLocalization.Instance.Get(SA.GoogleDoc.API.GetValue<string>("Girls", index + 2, 7, 0)));
             txtRealName.text = string.Empty;
         }
-        else if (index < 18 + RealGirlData.Count)
+        else if (index < AppData.OriginalGirlCount + RealGirlData.Count)
         {
-            txtRealName.text = GirlManager.Instance.GetRealGirlByImage(index - 18).Name;
+            txtRealName.text = GirlManager.Instance.GetRealGirlByImage(index - AppData.OriginalGirlCount).Name;
         }
         else
         {
             txtRealName.text = GoogleDocsLocalization.Instance.Get("man_name");
         }
 
-        objName.SetActive(index < 18);
+        objName.SetActive(index < AppData.OriginalGirlCount);
     }
 
     public void OnBtnBoss()

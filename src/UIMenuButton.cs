@@ -27,15 +27,15 @@ public class UIMenuButton : MonoBehaviour
             break;
 
         case 2:
-            // Requires Level + 1 of at least 5, the same 5 shown in the message.
-            if (AppData.Level + 1 >= 5)
+            // Requires Level + 1 of at least LEVEL_LIMIT_ROMANCE, the same limit shown in the message.
+            if (AppData.Level + 1 >= AppData.LEVEL_LIMIT_ROMANCE)
             {
                 imgNew.SetActive(false);
                 GamePanel.Instance.Show(ProposalPanel.Instance);
             }
             else
             {
-                UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("romance_level_not_reach"), 5));
+                UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("romance_level_not_reach"), AppData.LEVEL_LIMIT_ROMANCE));
             }
             break;
 

@@ -125,9 +125,9 @@ public class UIQuestListItem : UIListItem
 				return CheckNew(AppData.SpecCount);
 			case 12:
 				return CheckNew(AppData.Rebirth);
-			case 13:
+			case SHARE:
 				return CheckNew(AppData.Share);
-			case 14:
+			case REVIEW:
 				return CheckNew(AppData.Review);
 
             default:

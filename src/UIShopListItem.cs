@@ -41,15 +41,15 @@ public class UIShopListItem : UIListItem
 	public override void UpdateData(int index)
 	{
 		base.UpdateData(index);
-		// The event starter row is shown only while AppData.GetTutorial(25) is false.
-		if (index == 1)
+		// The event starter row is shown only while TUTORIAL_EVENT_STARTER is unset.
+		if (index == (int)eItem.EventStarter)
 		{
-			gameObject.SetActive(!AppData.GetTutorial(25));
+			gameObject.SetActive(!AppData.GetTutorial(AppData.TUTORIAL_EVENT_STARTER));
 		}
 		Refresh();
 		// Only the skill reset row follows the timer, so its price tracks the live cooldown
 		// gauges.
-		if (index == 7)
+		if (index == (int)eItem.SkillReset)
 		{
 			TimeManager.Instance.AddTimerHandler(OnTimer);
 		}
@@ -171,10 +171,9 @@ public class UIShopListItem : UIListItem
 			if (AppData.Coin >= ShopPanel.Price[Index])
 			{
 				AppData.Coin -= ShopPanel.Price[Index];
-				UISkillButton[] btnSkill = SkillManager.btnSkill;
-				foreach (UISkillButton uISkillButton in btnSkill)
+				foreach (UISkillButton skillButton in SkillManager.btnSkill)
 				{
-					uISkillButton.ResetCooltime();
+					skillButton.ResetCooltime();
 				}
 				UIMessage.Instance.ShowLocalizedText("bought", 3f);
 				IgaworksManager.Retention("Store", "Buy");
@@ -189,7 +188,7 @@ public class UIShopListItem : UIListItem
 		case eItem.BikiniAll:
 			InAppPurchaseManager.Instance.Buy("intothelove_bikini", delegate
 			{
-				ShopPanel.Instance.RefreshItem(8);
+				ShopPanel.Instance.RefreshItem((int)eItem.BikiniAll);
 			});
 			break;
 		case eItem.Diamond199:
@@ -213,16 +212,16 @@ public class UIShopListItem : UIListItem
 	/// </summary>
 	private void OnTimer(long time)
 	{
-		float num = 0f;
+		float gaugeSum = 0f;
 		for (int i = 0; i < 5; i++)
 		{
-			num += SkillManager.btnSkill[i].gaugeCooltime.value;
+			gaugeSum += SkillManager.btnSkill[i].gaugeCooltime.value;
 		}
 		// Each gauge reads 1 when ready. A sum of 4.5 gives (0.5*20)*10 = 100, a sum of 0 gives
 		// 1000, and any remainder below 0.1 costs the floor of 10.
-		ShopPanel.Price[Index] = Mathf.Max(1, (int)((5f - num) * 20f)) * 10;
+		ShopPanel.Price[Index] = Mathf.Max(1, (int)((5f - gaugeSum) * 20f)) * 10;
 		// With every gauge full there is nothing to reset, so the button is disabled.
-		if (num < 5f)
+		if (gaugeSum < 5f)
 		{
 			btnBuy.interactable = true;
 			txtPrice.text = ShopPanel.Price[Index].ToString();

@@ -65,10 +65,10 @@ public class UISkillButton : MonoBehaviour
 	{
 		// Elapsed seconds since the last use. curCooltime only moves forward, so a sync never
 		// lengthens a running cooldown.
-		long num = time - AppData.SkillTime[index];
-		if (curCooltime < (float)num)
+		long elapsed = time - AppData.SkillTime[index];
+		if (curCooltime < elapsed)
 		{
-			curCooltime = num;
+			curCooltime = elapsed;
 		}
 		UpdateCooltime();
 	}
@@ -92,8 +92,8 @@ public class UISkillButton : MonoBehaviour
 			{
 				gaugeDuration.value = 1f - curDuration / duration;
 			}
-			long num = (long)(duration - curDuration);
-			txtCooltime.text = ((!(duration <= curDuration)) ? (num == 0L ? string.Format("{0:0.0}", duration - curDuration) : string.Format("{0}:{1:00}", TimeManager.GetMinute(num, false), TimeManager.GetSecond(num))) : string.Empty);
+			long remainSeconds = (long)(duration - curDuration);
+			txtCooltime.text = ((!(duration <= curDuration)) ? (remainSeconds == 0L ? string.Format("{0:0.0}", duration - curDuration) : string.Format("{0}:{1:00}", TimeManager.GetMinute(remainSeconds, false), TimeManager.GetSecond(remainSeconds))) : string.Empty);
 		}
 		return curDuration;
 	}
@@ -121,10 +121,10 @@ public class UISkillButton : MonoBehaviour
 		{
 			gaugeDuration.value = gaugeCooltime.value;
 		}
-		long num = (long)(Cooltime - curCooltime);
+		long remainSeconds = (long)(Cooltime - curCooltime);
 		if (curDuration >= duration)
 		{
-			txtCooltime.text = ((!(Cooltime <= curCooltime)) ? (num == 0L ? string.Format("{0:0.0}", Cooltime - curCooltime) : string.Format("{0}:{1:00}", TimeManager.GetMinute(num, false), TimeManager.GetSecond(num))) : string.Empty);
+			txtCooltime.text = ((!(Cooltime <= curCooltime)) ? (remainSeconds == 0L ? string.Format("{0:0.0}", Cooltime - curCooltime) : string.Format("{0}:{1:00}", TimeManager.GetMinute(remainSeconds, false), TimeManager.GetSecond(remainSeconds))) : string.Empty);
 		}
 	}
 

@@ -75,7 +75,7 @@ public class UISkillListItem : UIListItem
 	{
 		base.UpdateData(index);
 		imgIcon.overrideSprite = SkillPanel.Instance.skills[index];
-		imgLight.SetActive(index == 6);
+		imgLight.SetActive(index == SKILL_REBIRTH);
 		UpdateName();
 		Refresh();
 		CheckNew(AppData.DatePoint);
@@ -89,32 +89,32 @@ public class UISkillListItem : UIListItem
 
 	public override void Refresh()
 	{
-		txtDesc.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (Index == 6) ? 63 : 33);
+		txtDesc.rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (Index == SKILL_REBIRTH) ? 63 : 33);
 		// A locked skill (level 0) describes its level 1 damage.
-		txtDesc.text = ((Index == 6) ? GoogleDocsLocalization.Instance.Get("skill_rebirth_desc") : string.Format(GoogleDocsLocalization.Instance.Get(string.Format("{0}_desc", SkillManager.SKILL_NAME[Index])), DataManager.Skill.GetDamage(Index, AppData.SkillLevel[Index] + ((Level <= 0) ? 1 : 0)).ToMetricPrefixString()));
+		txtDesc.text = ((Index == SKILL_REBIRTH) ? GoogleDocsLocalization.Instance.Get("skill_rebirth_desc") : string.Format(GoogleDocsLocalization.Instance.Get(string.Format("{0}_desc", SkillManager.SKILL_NAME[Index])), DataManager.Skill.GetDamage(Index, AppData.SkillLevel[Index] + ((Level <= 0) ? 1 : 0)).ToMetricPrefixString()));
 		base.gameObject.SetActive(Index == 0 || AppData.SkillLevel[Index - 1] > 0);
 		// The level of skill 0 gates every other row through SKILL_LEVEL_LIMIT.
 		if (AppData.SkillLevel[0] >= SkillManager.SKILL_LEVEL_LIMIT[Index])
 		{
 			txtPrice[0].text = ((Price == 0.0) ? string.Empty : Price.ToMetricPrefixString());
-			double num = 0.0;
+			double bulkPrice = 0.0;
 			int level = Level;
 			// price10 sums levels level..level+9. The second loop keeps adding up to level+99, so
 			// price100 includes the first ten.
 			for (int i = 0; i < 10; i++)
 			{
-				num += DataManager.Skill.GetPrice(Index, level + i);
+				bulkPrice += DataManager.Skill.GetPrice(Index, level + i);
 			}
-			price10 = num;
-			txtPrice[1].text = num.ToMetricPrefixString();
-			btnUpgrade[1].interactable = num <= AppData.DatePoint;
+			price10 = bulkPrice;
+			txtPrice[1].text = bulkPrice.ToMetricPrefixString();
+			btnUpgrade[1].interactable = bulkPrice <= AppData.DatePoint;
 			for (int j = 10; j < 100; j++)
 			{
-				num += DataManager.Skill.GetPrice(Index, level + j);
+				bulkPrice += DataManager.Skill.GetPrice(Index, level + j);
 			}
-			price100 = num;
-			txtPrice[2].text = num.ToMetricPrefixString();
-			btnUpgrade[2].interactable = num <= AppData.DatePoint;
+			price100 = bulkPrice;
+			txtPrice[2].text = bulkPrice.ToMetricPrefixString();
+			btnUpgrade[2].interactable = bulkPrice <= AppData.DatePoint;
 			if (Level > 0)
 			{
 				// Shows the damage gain of the next level over the current one.
@@ -130,10 +130,10 @@ public class UISkillListItem : UIListItem
 			else
 			{
 				txtLevel.text = string.Empty;
-				txtEffect.text = ((Index == 6) ? GoogleDocsLocalization.Instance.Get("rebirth") : GoogleDocsLocalization.Instance.Get("unlock"));
+				txtEffect.text = ((Index == SKILL_REBIRTH) ? GoogleDocsLocalization.Instance.Get("rebirth") : GoogleDocsLocalization.Instance.Get("unlock"));
 				txtEffect.font = GamePanel.Instance.fonts[0];
 			}
-			btnUpgrade[0].interactable = Index == 6 || ((Index == 0 || AppData.SkillLevel[Index - 1] > 0) && AppData.DatePoint >= Price);
+			btnUpgrade[0].interactable = Index == SKILL_REBIRTH || ((Index == 0 || AppData.SkillLevel[Index - 1] > 0) && AppData.DatePoint >= Price);
 		}
 		else
 		{
@@ -148,7 +148,7 @@ public class UISkillListItem : UIListItem
 
 	public void Upgrade()
 	{
-		if (Index == 6)
+		if (Index == SKILL_REBIRTH)
 		{
 			RebirthPopup.Instance.Show();
 			return;
@@ -200,15 +200,15 @@ public class UISkillListItem : UIListItem
 	{
 		closeTime = 2f;
 		// Any level other than 10 is charged price100, both cached at the last Refresh.
-		double num = ((level == 10) ? price10 : price100);
-		if (!(num > AppData.DatePoint))
+		double price = ((level == 10) ? price10 : price100);
+		if (!(price > AppData.DatePoint))
 		{
 			SoundManager.Instance.Play("upgrade");
 			StartCoroutine(AnimUpgrade());
 			GamePanel.Instance.btnMenu[0].GetComponent<UIMenuButton>().New(false);
 			imgNew.SetActive(false);
 			Level += level;
-			AppData.DatePoint -= num;
+			AppData.DatePoint -= price;
 			UpdateData(Index);
 			GamePanel.Instance.UpdateInfo();
 			if (Index == 0)
@@ -226,17 +226,15 @@ public class UISkillListItem : UIListItem
 
 	private IEnumerator AnimUpgrade()
 	{
-		ParticleEmitter[] array = particles;
-		foreach (ParticleEmitter particleEmitter in array)
+		foreach (ParticleEmitter particle in particles)
 		{
-			particleEmitter.Emit(2);
-			particleEmitter.emit = true;
+			particle.Emit(2);
+			particle.emit = true;
 		}
 		yield return new WaitForSeconds(0.2f);
-		array = particles;
-		foreach (ParticleEmitter particleEmitter2 in array)
+		foreach (ParticleEmitter particle in particles)
 		{
-			particleEmitter2.emit = false;
+			particle.emit = false;
 		}
 	}
 
@@ -248,7 +246,7 @@ public class UISkillListItem : UIListItem
 	{
 		if (AppData.SkillLevel[0] >= SkillManager.SKILL_LEVEL_LIMIT[Index])
 		{
-			btnUpgrade[0].interactable = Index == 6 || ((Index == 0 || AppData.SkillLevel[Index - 1] > 0) && (double)point >= Price);
+			btnUpgrade[0].interactable = Index == SKILL_REBIRTH || ((Index == 0 || AppData.SkillLevel[Index - 1] > 0) && (double)point >= Price);
 		}
 		else
 		{
