@@ -9,7 +9,7 @@ public class AlbumPopup : ListPopup<UIAlbumItem>
 	public override int NumberOfCells()
 	{
 		// A fixed count of 28 album cells, set up once in Awake.
-		return 28;
+		return AppData.TotalGirlCount;
 	}
 
 	protected override void Awake()

@@ -779,7 +779,7 @@ public class AppData
             get
             {
                 double value = 100;
-                for (int i = 0; i < 32; i++)
+                for (int i = 0; i < RealGirlCount; i++)
                     value += GirlManager.Instance.GetRealGirl(i).EffectY;
                 value *= AppData.RealAllDamage;
                 value *= 0.01f;
@@ -796,8 +796,8 @@ public class AppData
     {
         get
         {
-            // Returns -1 once SpecCount equals TUTORIAL_COMMUNITY, whose value is 20.
-            if (SpecCount == TUTORIAL_COMMUNITY)
+            // Returns -1 once all 20 specs are in slots.
+            if (SpecCount == 20)
                 return -1;
             // Ids 0 to 19 not already in a filled slot. These are written into the slots after
             // SpecCount before one of them is drawn at random.

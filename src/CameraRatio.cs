@@ -13,7 +13,7 @@ public class CameraRatio : MonoBehaviour
     {
         // For example, 1080x2340 gives ratio 2.1667, an orthographic size of about 6.09 and a
         // girls scale of about 1.22.
-        var ratio = (float)Screen.height / (float)Screen.width;
+        var ratio = (float)Screen.height / Screen.width;
         Camera.main.orthographicSize = 5f * ratio * RATIO;
         girls.localScale = Vector3.one * ratio * RATIO;
     }

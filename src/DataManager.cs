@@ -71,7 +71,7 @@ public class DataManager : MonoBehaviour {
             // Reward stops growing at level 1500, so later stages pay the same base reward.
             if (level > 1500)
                 level = 1500;
-            return initReward * Math.Pow(rateReward, level) * AppData.RealLovePointBonus * (1 + GirlManager.Instance.GetRealGirlEffect(0)) * (1 + GirlManager.Instance.GetRealGirlEffect(3));
+            return initReward * Math.Pow(rateReward, level) * AppData.RealLovePointBonus * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.LovePoint)) * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.PlayLovePoint));
         }
 
         public double GetBossHP(int level) {
@@ -83,11 +83,11 @@ public class DataManager : MonoBehaviour {
         public double GetBossReward(int level) {
             // RealLovePointBonus is applied here on top of the same factor already inside
             // GetReward, so boss rewards get it twice.
-            return GetReward(level) * (level % 5 + 1) * 2 * AppData.RealLovePointBonus * (1 + GirlManager.Instance.GetRealGirlEffect(8));
+            return GetReward(level) * (level % 5 + 1) * 2 * AppData.RealLovePointBonus * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.BossLovePoint));
         }
 
         public double GetBonus(int level) {
-            return initBonus * Math.Pow(rateBonus, level) * AppData.RealLovePointBonus * (1 + GirlManager.Instance.GetRealGirlEffect(6)) * (1 + GirlManager.Instance.GetRealGirlEffect(3));
+            return initBonus * Math.Pow(rateBonus, level) * AppData.RealLovePointBonus * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.BonusLovePoint)) * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.PlayLovePoint));
         }
     }
 
@@ -104,9 +104,9 @@ public class DataManager : MonoBehaviour {
             if (index == 0 && level == 0)
                 return 25;
             double price = PRICE[index] * Math.Pow(1.075f, level);
-            // The price reduction from girl effect 13 never applies to the level-0 purchase.
+            // The UpgradeDiscount price reduction never applies to the level-0 purchase.
             if (level > 0)
-                price *= 1f - GirlManager.Instance.GetRealGirlEffect(13);
+                price *= 1f - GirlManager.Instance.GetRealGirlEffect(AppData.Real.UpgradeDiscount);
             return price;
         }
 
@@ -190,7 +190,7 @@ public class DataManager : MonoBehaviour {
             else
                 price = Math.Ceiling(Math.Min(25, 3 + level) * Math.Pow(ratePrice[index], level));
             if (level > 0)
-                price *= 1f - GirlManager.Instance.GetRealGirl(13).EffectX * 0.01f;
+                price *= 1f - GirlManager.Instance.GetRealGirl(AppData.Real.UpgradeDiscount).EffectX * 0.01f;
             return price;
         }
 
@@ -213,7 +213,7 @@ public class DataManager : MonoBehaviour {
             } else {
                 // Tap damage is raised by the percent from skill 4 only while skill 3 is
                 // activated.
-                damage = 5.0f + level * Math.Pow(rateDamage[index], level - 1) * (1 + (SkillManager.Instance.IsActivated(3) ? Skill.Damage(4) * 0.01f : 0)) * AppData.Real.AllDamage * AppData.RealTapDamage * (1 + GirlManager.Instance.GetRealGirlEffect(5));
+                damage = 5.0f + level * Math.Pow(rateDamage[index], level - 1) * (1 + (SkillManager.Instance.IsActivated(3) ? Skill.Damage(4) * 0.01f : 0)) * AppData.Real.AllDamage * AppData.RealTapDamage * (1 + GirlManager.Instance.GetRealGirlEffect(AppData.Real.TapDamage));
             }
             return Math.Round(damage);
         }

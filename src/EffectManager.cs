@@ -104,10 +104,10 @@ public class EffectManager : MonoBehaviour
 
 		if (!found)
 		{
-			GameObject obj = (GameObject)Instantiate(ResourceCache.Load<GameObject>(find.prefab));
-			find.pool.Add(obj.GetComponent<EffectBase>());
+			GameObject clone = (GameObject)Instantiate(ResourceCache.Load<GameObject>(find.prefab));
+			find.pool.Add(clone.GetComponent<EffectBase>());
 			index = find.pool.Count - 1;
-			obj.transform.parent = find.parent != null ? find.parent : transform;
+			clone.transform.parent = find.parent != null ? find.parent : transform;
 		}
 
 		find.current = index;
@@ -122,10 +122,10 @@ public class EffectManager : MonoBehaviour
 		{
 			for (int loop = 0; loop < entry.prewarm; loop++)
 			{
-				GameObject obj = (GameObject)Instantiate((GameObject)ResourceCache.Load<GameObject>(entry.prefab));
-				entry.pool.Add(obj.GetComponent<EffectBase>());
-				obj.transform.SetParent(entry.parent != null ? entry.parent : transform);
-				obj.SetActive(false);
+				GameObject clone = (GameObject)Instantiate(ResourceCache.Load<GameObject>(entry.prefab));
+				entry.pool.Add(clone.GetComponent<EffectBase>());
+				clone.transform.SetParent(entry.parent != null ? entry.parent : transform);
+				clone.SetActive(false);
 			}
 		}
 	}

@@ -86,15 +86,15 @@ public class GamePanel : BasePanel {
 
             if(AppData.Rebirth == 0)
             {
-                if(v + 1 == 50 && AppData.GetTutorial(11) == false)
+                if(v + 1 == 50 && AppData.GetTutorial(AppData.TUTORIAL_DIAMOND) == false)
                 {
                     hands[5].SetActive(true);
-                    AppData.SetTutorial(11, true);
+                    AppData.SetTutorial(AppData.TUTORIAL_DIAMOND, true);
                 }
-                else if(v + 1 == 4 && AppData.GetTutorial(13) == false)
+                else if(v + 1 == 4 && AppData.GetTutorial(AppData.TUTORIAL_LEVEL4) == false)
                 {
                     hands[0].SetActive(true);
-                    AppData.SetTutorial(13, true);
+                    AppData.SetTutorial(AppData.TUTORIAL_LEVEL4, true);
                     AppData.EventBikiniTime = 6000;
                 }
             }
@@ -110,10 +110,10 @@ public class GamePanel : BasePanel {
             }
         });
 
-        if(AppData.GetTutorial(24) == false)
+        if(AppData.GetTutorial(AppData.TUTORIAL_COIN_MULTIPLY) == false)
         {
             AppData.Coin *= 10;
-            AppData.SetTutorial(24, true);
+            AppData.SetTutorial(AppData.TUTORIAL_COIN_MULTIPLY, true);
         }
         txtCoin.text = AppData.Coin.ToString();
 
@@ -502,7 +502,7 @@ public class GamePanel : BasePanel {
         }
         animNote = false;
 
-        if (show == true && AppData.GetTutorial(1) == false)
+        if (show == true && AppData.GetTutorial(AppData.TUTORIAL_NOTE) == false)
         {
             hands[3].SetActive(true);
         }
@@ -532,7 +532,7 @@ public class GamePanel : BasePanel {
 
         AppData.NoteCount++;
 
-        if(AppData.GetTutorial(5) == false)
+        if(AppData.GetTutorial(AppData.TUTORIAL_NOTE_CLICK) == false)
         {
             noteIndex = 1;
         }
@@ -559,16 +559,16 @@ public class GamePanel : BasePanel {
         else
         {
             SkillManager.Instance.Skill(noteIndex);
-            if (AppData.GetTutorial(5) == false)
+            if (AppData.GetTutorial(AppData.TUTORIAL_NOTE_CLICK) == false)
             {
                 UIMessage.Instance.ShowLocalizedText("first_note", 3.0f);
                 UINotice.Instance.ShowLocalizedText("first_note");
-                AppData.SetTutorial(5, true);
+                AppData.SetTutorial(AppData.TUTORIAL_NOTE_CLICK, true);
             }
         }
         StartCoroutine(AnimNote(false));
-        if (AppData.GetTutorial(1) == false)
-            AppData.SetTutorial(1, true);
+        if (AppData.GetTutorial(AppData.TUTORIAL_NOTE) == false)
+            AppData.SetTutorial(AppData.TUTORIAL_NOTE, true);
 
         IgaworksManager.Retention("Game", "Note");
         IgaworksManager.FirstTimeExperience("Game", "Note");
@@ -589,11 +589,11 @@ public class GamePanel : BasePanel {
             {
                 SkillManager.Instance.Skill(noteIndex);
             }
-            if (AppData.GetTutorial(5) == false)
+            if (AppData.GetTutorial(AppData.TUTORIAL_NOTE_CLICK) == false)
             {
                 UIMessage.Instance.ShowLocalizedText("first_note", 3.0f);
                 UINotice.Instance.ShowLocalizedText("first_note");
-                AppData.SetTutorial(5, true);
+                AppData.SetTutorial(AppData.TUTORIAL_NOTE_CLICK, true);
             }
         }
     }
@@ -768,10 +768,10 @@ public class GamePanel : BasePanel {
                 Current.Hide();
         }
 
-        if (AppData.GetTutorial(9) == false)
+        if (AppData.GetTutorial(AppData.TUTORIAL_REBIRTH) == false)
         {
             hands[5].SetActive(true);
-            AppData.SetTutorial(9, true);
+            AppData.SetTutorial(AppData.TUTORIAL_REBIRTH, true);
         }
 
         IgaworksManager.Retention("Game", "Rebirth");
@@ -846,7 +846,7 @@ public class GamePanel : BasePanel {
     }
     public void OnBtnCommunity()
     {
-        AppData.SetTutorial(20, true);
+        AppData.SetTutorial(AppData.TUTORIAL_COMMUNITY, true);
         Application.OpenURL("https://community.example/");
         IgaworksManager.Retention("Game", "Community");
         IgaworksManager.FirstTimeExperience("Game", "Community");

@@ -65,17 +65,17 @@ public class GiftPanel : ListPanel<UIGiftListItem> {
 		// The hints run only if the first gift's level changed during this visit; closing without
 		// upgrading shows nothing.
 		if(giftLevel != AppData.ItemLevel[0]) {
-			if(AppData.Level + 1 < 5 && !AppData.GetTutorial(7)) {
-				UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), 5), 3f);
-				UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), 5));
-				AppData.SetTutorial(7, true);
-				if(!AppData.GetTutorial(22)) {
+			if(AppData.Level + 1 < AppData.LEVEL_LIMIT_ROMANCE && !AppData.GetTutorial(AppData.TUTORIAL_GIFT_HIDE)) {
+				UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), AppData.LEVEL_LIMIT_ROMANCE), 3f);
+				UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_gift_hide"), AppData.LEVEL_LIMIT_ROMANCE));
+				AppData.SetTutorial(AppData.TUTORIAL_GIFT_HIDE, true);
+				if(!AppData.GetTutorial(AppData.TUTORIAL_AUTO_TOUCH)) {
 					// Wait 2 seconds so the auto-touch message does not appear on top of the gift
 					// message.
 					Timing.RunCoroutine(DelayedTutorial(2f));
 				}
 			}
-			else if(!AppData.GetTutorial(22)) {
+			else if(!AppData.GetTutorial(AppData.TUTORIAL_AUTO_TOUCH)) {
 				Timing.RunCoroutine(DelayedTutorial(0f));
 			}
 		}
@@ -84,7 +84,7 @@ public class GiftPanel : ListPanel<UIGiftListItem> {
 	IEnumerator<float> DelayedTutorial(float time) {
 		// Set the flag before waiting so that a second Hide during the delay cannot start it
 		// again.
-		AppData.SetTutorial(22, true);
+		AppData.SetTutorial(AppData.TUTORIAL_AUTO_TOUCH, true);
 		yield return Timing.WaitForSeconds(time);
 
 		AppData.AutoTouchTime = 60f;
@@ -110,7 +110,7 @@ public class GiftPanel : ListPanel<UIGiftListItem> {
 		int count = 0;
 		// A gift counts as owned when its level is above zero; for example, three owned of twelve
 		// shows "(3/12)".
-		for(int i = 0; i < (int)AppData.ItemCount; ++i) {
+		for(int i = 0; i < AppData.ItemCount; ++i) {
 			if(AppData.ItemLevel[i] > 0) {
 				++count;
 			}

@@ -38,7 +38,7 @@ public class Girl : MonoBehaviour
 		CurrentHP = HP;
 		Attack.onGone = onGone;
 
-		Appear(Index < 18 && AppData.GirlBikini[Index] == 1);
+		Appear(Index < AppData.OriginalGirlCount && AppData.GirlBikini[Index] == 1);
 		UIHP.Instance.Name(Index);
 		UIHP.Instance.Value = 1f;
 	}

@@ -31,10 +31,10 @@ public class GirlManager : MonoBehaviour
 	public bool IsBossFailed { get; private set; }
 
 	/// <summary>
-	/// Each SpecLevel[19] point brings the boss one stage earlier. For example, SpecLevel[19] = 2
-	/// puts the boss at stage 8.
+	/// Each SpecLevel[Real.StageCount] point brings the boss one stage earlier. For example,
+	/// SpecLevel[Real.StageCount] = 2 puts the boss at stage 8.
 	/// </summary>
-	public int BossIndex { get { return BOSS_INDEX - AppData.SpecLevel[19]; } }
+	public int BossIndex { get { return BOSS_INDEX - AppData.SpecLevel[AppData.Real.StageCount]; } }
 
 	void Awake()
 	{
@@ -138,7 +138,7 @@ public class GirlManager : MonoBehaviour
 		}
 
 		// Only the first 32 RealShow entries are read.
-		for (int loop = 0; loop < 32; loop++)
+		for (int loop = 0; loop < AppData.RealGirlCount; loop++)
 		{
 			if (AppData.RealShow[loop] == 1)
 			{
@@ -284,9 +284,9 @@ public class GirlManager : MonoBehaviour
 	{
 		RealGirlData realGirl = GetRealGirl(index);
 		float effect = realGirl != null ? realGirl.EffectX * 0.01f : 0;
-		// For index 0 only, EffectX percent of real girl 20 + n is added for each n in 0..11 where
-		// SpecLevel[20 + n] is 1.
-		if (index == 0)
+		// For LovePoint only, EffectX percent of real girl 20 + n is added for each n in 0..11
+		// where SpecLevel[20 + n] is 1.
+		if (index == AppData.Real.LovePoint)
 		{
 			for (int loop = 0; loop < 12; loop++)
 			{

@@ -29,7 +29,7 @@ public class HeartPool : MonoBehaviour
 
 	public UIDropObject Spawn(Type type)
 	{
-		UIDropObject obj;
+		UIDropObject drop;
 
 		List<UIDropObject> activeList = objects[type];
 		List<UIDropObject> disableList =  pools[type];
@@ -38,19 +38,19 @@ public class HeartPool : MonoBehaviour
 		// Init runs on both paths, so reused objects get reset.
 		if (disableList.Count > 0)
 		{
-			obj = disableList[0];
-			activeList.Add(obj);
+			drop = disableList[0];
+			activeList.Add(drop);
 			disableList.RemoveAt(0);
 		}
 		else
 		{
-			obj = Instantiate(prefabs[type]).GetComponent<UIDropObject>();
-			obj.transform.SetParent(transform);
-			activeList.Add(obj);
+			drop = Instantiate(prefabs[type]).GetComponent<UIDropObject>();
+			drop.transform.SetParent(transform);
+			activeList.Add(drop);
 		}
 
-		obj.Init();
-		return obj;
+		drop.Init();
+		return drop;
 	}
 
 	public void Spawn(double datepoint)

@@ -18,7 +18,7 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
 
     public override int NumberOfCells()
 	{
-		return 28;
+		return AppData.TotalGirlCount;
 	}
 
 	protected override void Awake()
@@ -48,8 +48,8 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
 			cell.Refresh();
 		}
 
-		// The pointing hand shows only on the first life and until tutorial 4 is done.
-		hand.SetActive(AppData.Rebirth == 0 && !AppData.GetTutorial(4));
+		// The pointing hand shows only on the first life and until TUTORIAL_TRIP is done.
+		hand.SetActive(AppData.Rebirth == 0 && !AppData.GetTutorial(AppData.TUTORIAL_TRIP));
 
         GamePanel.Instance.hands[6].SetActive(false);
 
@@ -60,9 +60,9 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
     {
         base.EndHide();
 
-        // The first-play reward fires once, on the first hide after tutorial 14 is still unset and
-        // the bonus timer is not already up.
-        if (!AppData.GetTutorial(14) && !UIBonusTimer.Instance.Visible)
+        // The first-play reward fires once, on the first hide while TUTORIAL_FIRST_TIME_BONUS is
+        // still unset and the bonus timer is not already up.
+        if (!AppData.GetTutorial(AppData.TUTORIAL_FIRST_TIME_BONUS) && !UIBonusTimer.Instance.Visible)
         {
             UIMessage.Instance.ShowLocalizedText("first_play_reward", 3);
             UINotice.Instance.ShowLocalizedText("first_play_reward");
@@ -94,7 +94,7 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
         // ticket.
         int count = AppData.GetGirlClear(index);
         // Only indexes below 18 have localized names; the rest show "???".
-        txtName.text = index < 18 ? GoogleDocsLocalization.Instance.Get("girl_" + index.ToString("00")) : "???";
+        txtName.text = index < AppData.OriginalGirlCount ? GoogleDocsLocalization.Instance.Get("girl_" + index.ToString("00")) : "???";
         txtBikini.text = count == 2 ? "O" : "X";
 
         for (int i = 0; i < items.Length; i++)
@@ -105,12 +105,12 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
 
 	public override void Hide()
 	{
-        if (!AppData.GetTutorial(8))
+        if (!AppData.GetTutorial(AppData.TUTORIAL_ROMANCE_HIDE))
         {
             // Shown once; the tutorial flag is set right after so later hides skip it.
-            UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), 5), 3f);
-            UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), 5));
-            AppData.SetTutorial(8, true);
+            UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), AppData.LEVEL_LIMIT_ROMANCE), 3f);
+            UINotice.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("tutorial_romance_hide"), AppData.LEVEL_LIMIT_ROMANCE));
+            AppData.SetTutorial(AppData.TUTORIAL_ROMANCE_HIDE, true);
         }
 
 		base.Hide();
@@ -124,11 +124,11 @@ public class ProposalPanel : ListPanel<UIGirlThumbListItem> {
             return;
         }
 
-        if (!AppData.GetTutorial(4))
+        if (!AppData.GetTutorial(AppData.TUTORIAL_TRIP))
         {
             hand.SetActive(false);
 
-            AppData.SetTutorial(4, true);
+            AppData.SetTutorial(AppData.TUTORIAL_TRIP, true);
         }
 
         int count = AppData.GetGirlClear(UserDataManager.SelectedGirl);

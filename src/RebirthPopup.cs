@@ -29,20 +29,20 @@ public class RebirthPopup : BasePopup
         base.Start();
 
         int minDate = 0;
-        string str1 = string.Empty;
-        string str2 = string.Empty;
+        string dates = string.Empty;
+        string bonuses = string.Empty;
         // Seeds the table with row 70 so every later row can be appended after a newline; the rows
         // then run 80..4000 in steps of 10.
-        str1 = "70";
-        str2 = CalculateBonus(70).ToString("N0");
+        dates = "70";
+        bonuses = CalculateBonus(70).ToString("N0");
         for(int i=80; i<=4000; i+=10)
         {
-            str1 = string.Format("{0}\n{1:N0}", str1, i);
-            str2 = string.Format("{0}\n{1:N0}", str2, CalculateBonus(i));
+            dates = string.Format("{0}\n{1:N0}", dates, i);
+            bonuses = string.Format("{0}\n{1:N0}", bonuses, CalculateBonus(i));
         }
 
-        txtDateDays.text = str1;
-        txtRebirthBonus.text = str2;
+        txtDateDays.text = dates;
+        txtRebirthBonus.text = bonuses;
 
     }
 
@@ -55,7 +55,7 @@ public class RebirthPopup : BasePopup
 
         // 보너스 계산
         levelBonus = CalculateBonus(AppData.Level + 1);
-        giftBonus = (int)(((float)AppData.GiftLevelUp) / 1000f * (1f + GirlManager.Instance.GetRealGirlEffect(17)));
+        giftBonus = (int)(AppData.GiftLevelUp / 1000f * (1f + GirlManager.Instance.GetRealGirlEffect(AppData.Real.SalvageBonus)));
 
         txtLevelBonus.text = levelBonus.ToString("N0");
         txtGiftBonus.text = giftBonus.ToString("N0");
@@ -97,6 +97,6 @@ public class RebirthPopup : BasePopup
     /// </summary>
     private int CalculateBonus(int date)
     {
-        return (int)(Mathf.Pow((Mathf.Max(0f, date - date % 10 - (30f + 19))) / 20f, 1.7f) * (1f + GirlManager.Instance.GetRealGirlEffect(17)));
+        return (int)(Mathf.Pow((Mathf.Max(0f, date - date % 10 - (30f + 19))) / 20f, 1.7f) * (1f + GirlManager.Instance.GetRealGirlEffect(AppData.Real.SalvageBonus)));
     }
 }

@@ -29,10 +29,10 @@ public static class ResourceCache
 			// Every asset under path is cached as "path/name". For example, path "Sprites/Girls"
 			// and an asset named "a" give the key "Sprites/Girls/a", so one call fills the cache
 			// for all sibling assets.
-			var load = Resources.LoadAll<T>(path);
-			foreach (var obj in load)
+			var assets = Resources.LoadAll<T>(path);
+			foreach (var asset in assets)
 			{
-				resourceCache[string.Format("{0}/{1}", path, obj.name)] = obj;
+				resourceCache[string.Format("{0}/{1}", path, asset.name)] = asset;
 			}
 		}
 		if (!resourceCache.ContainsKey(combin))
@@ -44,20 +44,20 @@ public static class ResourceCache
 	}
 
 	public delegate void OnDownloadComplete(Sprite sprite);
-	public static void DownloadSprite(string url, MonoBehaviour obj, OnDownloadComplete callback)
+	public static void DownloadSprite(string url, MonoBehaviour owner, OnDownloadComplete callback)
 	{
-		// On a cache miss the download runs as a coroutine on obj and the callback fires later. On
+		// On a cache miss the download runs as a coroutine on owner and the callback fires later. On
 		// a hit the callback fires at once. Two calls made before the first download finishes will
 		// both download.
 		if (!resourceCache.ContainsKey(url))
 		{
-			obj.StartCoroutine(AsyncDownload(url, callback));
+			owner.StartCoroutine(AsyncDownload(url, callback));
 		}
 		else
 		{
 			if (callback != null)
 			{
-				callback((Sprite)(resourceCache[url] as Sprite));
+				callback(resourceCache[url] as Sprite);
 			}
 		}
 	}
@@ -65,22 +65,22 @@ public static class ResourceCache
 	{
 		string key = string.Empty;
 		string name = string.Empty;
-		var objs = bundle.LoadAllAssets<Sprite>();
-		for (int loop = objs.Length, idx = 0; idx < loop; idx++)
+		var sprites = bundle.LoadAllAssets<Sprite>();
+		for (int loop = sprites.Length, idx = 0; idx < loop; idx++)
 		{
-			name = objs[idx].name;
+			name = sprites[idx].name;
 			// "Real" is checked first, so a name containing both words goes under Real. Other
 			// "Girl" names go in a folder named after the sprite with underscores removed, e.g.
 			// "Girl_03" → "Sprites/Girls/Girl03/Girl_03". All remaining sprites are skipped.
 			if (name.Contains("Real"))
 			{
 				key = string.Format("Sprites/Girls/Real/{0}", name);
-				resourceCache[key] = objs[idx] as Sprite;
+				resourceCache[key] = sprites[idx] as Sprite;
 			}
 			else if(name.Contains("Girl"))
 			{
 				key = string.Format("Sprites/Girls/{0}/{1}", name.Replace("_", string.Empty), name);
-				resourceCache[key] = objs[idx] as Sprite;
+				resourceCache[key] = sprites[idx] as Sprite;
 			}
 		}
 	}

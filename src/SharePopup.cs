@@ -35,8 +35,8 @@ public class SharePopup : BasePopup {
 
         AppData.Share++;
         // The share count goes up on every OK press. Both quest markers are lit whenever CheckNew
-        // for quest 13 returns true.
-        if (QuestPanel.Instance.CheckNew(13, AppData.Share)) {
+        // for the SHARE quest returns true.
+        if (QuestPanel.Instance.CheckNew(UIQuestListItem.SHARE, AppData.Share)) {
             GamePanel.Instance.imgQuestNew[0].SetActive(true);
             GamePanel.Instance.imgQuestNew[1].SetActive(true);
         }

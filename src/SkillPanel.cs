@@ -68,11 +68,11 @@ public class SkillPanel : ListPanel<UISkillListItem>
         base.Hide();
 
         // 능력치 튜토리얼 오픈 (능력치를 업그레이드 했을 경우에만 표시)
-        if (skillLevel != AppData.SkillLevel[0] && !AppData.GetTutorial(6))
+        if (skillLevel != AppData.SkillLevel[0] && !AppData.GetTutorial(AppData.TUTORIAL_SKILL_HIDE))
         {
             UIMessage.Instance.ShowLocalizedText("tutorial_skill_hide", 3f);
             UINotice.Instance.ShowLocalizedText("tutorial_skill_hide");
-            AppData.SetTutorial(6, true);
+            AppData.SetTutorial(AppData.TUTORIAL_SKILL_HIDE, true);
         }
     }
 

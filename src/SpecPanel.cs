@@ -73,12 +73,12 @@ public class SpecPanel : ListPanel<UISpecListItem>
 		base.Show ();
 		Create ();
 		GamePanel.Instance.hands [5].SetActive (false);
-		// The buy hint is shown at most once, and only after tutorial step 9 or 11 has been
-		// reached.
-		if (AppData.GetTutorial (9) || AppData.GetTutorial (11)) {
-			if (!AppData.GetTutorial (10)) {
+		// The buy hint is shown at most once, and only after TUTORIAL_REBIRTH or TUTORIAL_DIAMOND
+		// has been reached.
+		if (AppData.GetTutorial (AppData.TUTORIAL_REBIRTH) || AppData.GetTutorial (AppData.TUTORIAL_DIAMOND)) {
+			if (!AppData.GetTutorial (AppData.TUTORIAL_SPEC)) {
 				hand.SetActive (true);
-				AppData.SetTutorial (10, true);
+				AppData.SetTutorial (AppData.TUTORIAL_SPEC, true);
 			}
 		}
 	}

@@ -199,10 +199,10 @@ public class TripPanel : BasePanel
 		// Records the trip each time the panel opens, whatever the outcome.
 		AppData.AddGirlTrip(UserDataManager.SelectedGirl);
 
-		if (!AppData.GetTutorial(12))
+		if (!AppData.GetTutorial(AppData.TUTORIAL_ROMANDE_DESC))
 		{
 			UIMessage.Instance.ShowLocalizedText("romance_puzzle_desc", 3f);
-			AppData.SetTutorial(12, true);
+			AppData.SetTutorial(AppData.TUTORIAL_ROMANDE_DESC, true);
 		}
 
         //측정분석 - Retention 
@@ -553,8 +553,8 @@ public class TripPanel : BasePanel
 			}
 
 			AdMob.Instance.ShowVideo(delegate(bool result) {
-				// Adds 50 tries whatever the video result is.
-				AddCount(50);
+				// Adds BONUS_ADS tries whatever the video result is.
+				AddCount(BONUS_ADS);
 				if (!AdMob.Instance.IsVideoLoaded)
 				{
 					adsCount = 0;
@@ -776,8 +776,8 @@ public class TripPanel : BasePanel
 		// The light follows the reward image, which was just moved to the slot the player picked,
 		// so the pick always wins the drawn result.
 		imgLight.transform.position = imgGift[rewardResult].transform.position;
-		foreach (var item in imgGiftBox)
-			StartCoroutine(AnimGiftBox(item));
+		foreach (var box in imgGiftBox)
+			StartCoroutine(AnimGiftBox(box));
 
 		yield return new WaitForSeconds(.5f);
 

@@ -159,7 +159,7 @@ namespace SoldeFen
 				AppData.Gem += 1;
 				int girlIndex = AppData.GetRandomBikini();
 				UIMessage.Instance.Show(string.Format(GoogleDocsLocalization.Instance.Get("get_bikini"), GoogleDocsLocalization.Instance.Get(string.Format("girl_{0:00}", girlIndex))), 3f);
-				AppData.SetTutorial(25, true);
+				AppData.SetTutorial(AppData.TUTORIAL_EVENT_STARTER, true);
 				ShopPanel.Instance.UpdateData();
 				break;
 			case "intothelove_bikini":
