@@ -128,8 +128,8 @@ public class DataManager : MonoBehaviour {
             // (1.075^level - 1) / 0.075 is the sum of a geometric series, so level 0 gives zero
             // damage. The last factor shrinks damage for later items, with the step capped at
             // index 15.
-            double damage1 = price * Math.Pow(ratePrice3, level) * (Math.Pow(ratePrice1, level) - 1.0f) / ratePrice2 * Math.Pow(1d - ratePrice4 * Math.Min(index + 1, 15), index + 1) * 0.1f;
-            return Math.Round(damage1) * Math.Pow(2, upgrade) * AppData.Real.AllDamage * AppData.RealGiftDamage;
+            double damage = price * Math.Pow(ratePrice3, level) * (Math.Pow(ratePrice1, level) - 1.0f) / ratePrice2 * Math.Pow(1d - ratePrice4 * Math.Min(index + 1, 15), index + 1) * 0.1f;
+            return Math.Round(damage) * Math.Pow(2, upgrade) * AppData.Real.AllDamage * AppData.RealGiftDamage;
         }
 
         public static int[] UPGRADE_LEVEL = {
